@@ -1,8 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Cute;
-using Cute.Toolbox;
+using static Cute.Toolbox;
 using UnityEngine;
 using Spine;
 using Spine.Unity;
@@ -10,7 +9,6 @@ using Spine.Unity.Modules;
 using Wizard.Battle.Resource;
 using Wizard.Battle.View.Message;
 using Wizard.Battle.View.Vfx;
-using ResourcesManager = Cute.Toolbox.ResourcesManager;
 using AssetLoadPathType = Cute.ResourcesManager.AssetLoadPathType;
 
 namespace Wizard.Battle.Player.ClassCharacter

@@ -1,4 +1,3 @@
-using Cute.Toolbox;
 using UnityEngine;
 
 namespace Wizard.Battle.Player.ClassCharacter

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Linq;
 
 using Cute;
-using Cute.Toolbox;
 
 using Spine;
 using Spine.Unity;

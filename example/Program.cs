@@ -1,0 +1,98 @@
+// The start: does the engine's part and no more. It boots the game, opens ENTRY the way the game
+// reaches it, runs frames, and reads typed commands on standard input:
+//   tap NAME      the toolkit's click on the active object of that name
+//   scroll DY     drags the scroll view under the pointer by DY
+//   wait SECONDS  runs frames for that much game time
+//   show          prints the text screen
+//   quit          ends the run
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+public static class Program
+{
+    // Each entry opens one part of the game, as the game reaches it; args are the words after ENTRY.
+    private static readonly Dictionary<string, Action<string[]>> Entries = new Dictionary<string, Action<string[]>>
+    {
+        { "boot", args => { } },
+    };
+
+    public static int Main(string[] argv)
+    {
+        var args = new List<string>(argv);
+        string data = TakeOption(args, "--data");
+        string screen = TakeOption(args, "--screen");
+        if (args.Count == 0 || !Entries.ContainsKey(args[0]))
+        {
+            Console.WriteLine("usage: dotnet run --project example -- ENTRY [ARGS] [--data FILE] [--screen WxH]");
+            Console.WriteLine("entries: " + string.Join(", ", Entries.Keys));
+            return 2;
+        }
+        if (data != null)
+        {
+            Server.GameServer.DataFile = System.IO.Path.GetFullPath(data);
+        }
+        if (screen != null)
+        {
+            string[] wh = screen.Split('x');
+            Screen.SetResolution(int.Parse(wh[0]), int.Parse(wh[1]), true);
+        }
+
+        Entries[args[0]](args.Skip(1).ToArray());
+        Engine.Frame();
+
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+            {
+                continue;
+            }
+            Console.WriteLine("> " + line.Trim());
+            switch (words[0])
+            {
+                case "tap":
+                    if (words.Length < 2 || !UICamera.Tap(words[1]))
+                    {
+                        Console.WriteLine("no active object named " + (words.Length < 2 ? "" : words[1]));
+                    }
+                    Engine.Frame();
+                    break;
+                case "scroll":
+                    if (words.Length < 2 || !UICamera.Scroll(float.Parse(words[1], CultureInfo.InvariantCulture)))
+                    {
+                        Console.WriteLine("nothing to scroll");
+                    }
+                    Engine.Frame();
+                    break;
+                case "wait":
+                    Engine.Wait(words.Length < 2 ? 1f : float.Parse(words[1], CultureInfo.InvariantCulture));
+                    break;
+                case "show":
+                    Console.Write(Engine.ScreenText());
+                    break;
+                case "quit":
+                    return 0;
+                default:
+                    Console.WriteLine("commands: tap NAME, scroll DY, wait SECONDS, show, quit");
+                    break;
+            }
+        }
+        return 0;
+    }
+
+    private static string TakeOption(List<string> args, string name)
+    {
+        int i = args.IndexOf(name);
+        if (i < 0 || i + 1 >= args.Count)
+        {
+            return null;
+        }
+        string value = args[i + 1];
+        args.RemoveRange(i, 2);
+        return value;
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Plays the game's sounds. There is no audio device here: each sound is written to the log.
+/// </summary>
+public class SoundMgr
+{
+    public void PlaySe(Se.TYPE type)
+    {
+        if (type == Se.TYPE.NONE)
+        {
+            return;
+        }
+        Debug.Log("se " + type);
+    }
+}

@@ -1,0 +1,97 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The view manager: one view scene at a time under the UI root. A view scene's view is the
+/// prefab "UI/ViewScene/&lt;scene&gt;"; a scene whose view this client doesn't hold opens empty.
+/// </summary>
+public class UIManager : MonoBehaviour
+{
+    public enum ViewScene
+    {
+        None,
+        AreaSelect,
+        Battle,
+        BuildDeckPurchasePage,
+        ClassSelectionPage,
+        MyPage,
+        Prologue,
+        Scenario,
+        StorySelectPage,
+    }
+
+    public class ChangeViewSceneParam
+    {
+        public bool IsDestroy_CurrentView;
+        public bool IsDestroy_AllDialog = true;
+        public bool IsShow_CardIntroduction;
+        public Action OnChange;
+    }
+
+    private static UIManager _instance;
+
+    private GameObject _viewSceneRoot;
+    private UIBase _currentView;
+
+    public ViewScene CurrentViewScene { get; private set; }
+
+    public ChangeViewSceneParam CurrentViewSceneParam { get; private set; }
+
+    /// <summary>True on a screen as long as an iPhone X's (twice as wide as high or more).</summary>
+    public static bool IsIphoneX
+    {
+        get { return (float)Screen.width / Screen.height >= 2f; }
+    }
+
+    public static UIManager GetInstance()
+    {
+        if (_instance == null)
+        {
+            var go = new GameObject("UIRoot");
+            DontDestroyOnLoad(go);
+            _instance = go.AddComponent<UIManager>();
+        }
+        return _instance;
+    }
+
+    public void ChangeViewScene(ViewScene scene, ChangeViewSceneParam param)
+    {
+        if (param != null && param.OnChange != null)
+        {
+            param.OnChange();
+        }
+        if (_currentView != null)
+        {
+            _currentView.Close();
+            _currentView = null;
+        }
+        if (_viewSceneRoot != null)
+        {
+            Destroy(_viewSceneRoot);
+        }
+
+        Debug.Log("ViewScene " + scene);
+        CurrentViewScene = scene;
+        CurrentViewSceneParam = param ?? new ChangeViewSceneParam();
+        _viewSceneRoot = new GameObject(scene.ToString());
+        _viewSceneRoot.transform.SetParent(transform, false);
+
+        var view = Resources.Load<GameObject>("UI/ViewScene/" + scene);
+        if (view != null)
+        {
+            _currentView = Instantiate(view, _viewSceneRoot.transform).GetComponent<UIBase>();
+            if (_currentView != null)
+            {
+                _currentView.Open();
+            }
+        }
+    }
+
+    private void Update()
+    {
+        if (_currentView != null)
+        {
+            _currentView.onMove();
+        }
+    }
+}

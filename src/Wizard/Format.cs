@@ -1,0 +1,11 @@
+namespace Wizard
+{
+    /// <summary>
+    /// The deck formats.
+    /// </summary>
+    public enum Format
+    {
+        All,
+        Unlimited,
+    }
+}

@@ -1,0 +1,30 @@
+// Stand-in for the game engine (UnityEngine): a component that can be enabled and disabled.
+namespace UnityEngine
+{
+    public class Behaviour : Component
+    {
+        internal bool m_enabled = true;
+
+        public bool enabled
+        {
+            get { return m_enabled; }
+            set
+            {
+                if (m_enabled == value)
+                {
+                    return;
+                }
+                m_enabled = value;
+                if (m_gameObject != null && m_gameObject.activeInHierarchy)
+                {
+                    Engine.OnEnabledChanged(this, value);
+                }
+            }
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return m_enabled && m_gameObject != null && m_gameObject.activeInHierarchy; }
+        }
+    }
+}

@@ -1,0 +1,74 @@
+// Stand-in for the game engine (UnityEngine): a scripted component. Awake, OnEnable, Start,
+// Update, LateUpdate, OnDisable and OnDestroy are called by name, as the engine does; coroutines
+// are resumed each frame by Engine.Frame.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool m_awoken;
+        internal bool m_started;
+        internal readonly List<Coroutine> m_coroutines = new List<Coroutine>();
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            var coroutine = new Coroutine(this, routine);
+            m_coroutines.Add(coroutine);
+            coroutine.Step();
+            return coroutine;
+        }
+
+        public Coroutine StartCoroutine(string methodName)
+        {
+            return StartCoroutine((IEnumerator)GetType().GetMethod(methodName,
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public |
+                System.Reflection.BindingFlags.NonPublic).Invoke(this, null));
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (routine != null)
+            {
+                routine.Stop();
+                m_coroutines.Remove(routine);
+            }
+        }
+
+        public void StopCoroutine(IEnumerator routine)
+        {
+            foreach (Coroutine c in m_coroutines.ToArray())
+            {
+                if (c.m_root == routine)
+                {
+                    StopCoroutine(c);
+                }
+            }
+        }
+
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine c in m_coroutines.ToArray())
+            {
+                StopCoroutine(c);
+            }
+        }
+
+        public void Invoke(string methodName, float time)
+        {
+            StartCoroutine(InvokeLater(methodName, time));
+        }
+
+        private IEnumerator InvokeLater(string methodName, float time)
+        {
+            yield return new WaitForSeconds(time);
+            Engine.Invoke(this, methodName, null);
+        }
+
+        public static void print(object message)
+        {
+            Debug.Log(message);
+        }
+    }
+}

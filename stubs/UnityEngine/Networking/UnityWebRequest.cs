@@ -1,0 +1,49 @@
+// Stand-in for the game engine (UnityEngine.Networking): a web request. There is no network here:
+// a request to localhost goes to the in-process game server stand-in (stubs/Server); any other
+// host fails as unreachable.
+using System;
+
+namespace UnityEngine.Networking
+{
+    public class UnityWebRequest : IDisposable
+    {
+        private readonly string m_body;
+
+        public string url { get; private set; }
+        public string method { get; private set; }
+        public string error { get; private set; }
+        public long responseCode { get; private set; }
+        public DownloadHandler downloadHandler { get; private set; } = new DownloadHandler();
+
+        private UnityWebRequest(string url, string method, string body)
+        {
+            this.url = url;
+            this.method = method;
+            m_body = body;
+        }
+
+        public static UnityWebRequest Post(string url, string postData)
+        {
+            return new UnityWebRequest(url, "POST", postData);
+        }
+
+        public UnityWebRequestAsyncOperation SendWebRequest()
+        {
+            var uri = new Uri(url);
+            if (uri.Host == "localhost")
+            {
+                downloadHandler.text = global::Server.GameServer.Handle(uri.AbsolutePath, m_body);
+                responseCode = 200;
+            }
+            else
+            {
+                error = "Cannot resolve destination host";
+            }
+            return new UnityWebRequestAsyncOperation { isDone = true };
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for the game engine (UnityEngine): the screen, 1920x1080 unless set.
+namespace UnityEngine
+{
+    public static class Screen
+    {
+        public static int width { get; private set; } = 1920;
+        public static int height { get; private set; } = 1080;
+        public static float dpi { get { return 96f; } }
+
+        public static void SetResolution(int width, int height, bool fullscreen)
+        {
+            Screen.width = width;
+            Screen.height = height;
+        }
+    }
+}

@@ -17,6 +17,8 @@ public static class Program
     private static readonly Dictionary<string, Action<string[]>> Entries = new Dictionary<string, Action<string[]>>
     {
         { "boot", args => { } },
+        { "quest-result", args => { GameMgr.GetIns().GetDataMgr().m_BattleType = DataMgr.BattleType.Quest; UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.QuestResult, null); } },
+        { "special-quest-result", args => { GameMgr.GetIns().GetDataMgr().m_BattleType = DataMgr.BattleType.Quest; UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.QuestSpecialResult, null); } },
     };
 
     public static int Main(string[] argv)

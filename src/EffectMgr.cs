@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// Makes and runs the game's effects.
 /// </summary>
@@ -9,5 +11,18 @@ public class EffectMgr
         CMN_MAP_PLAYERICON,
         CMN_RESULT_GAUGE_1,
         CMN_TUTORIAL_TAP_1,
+    }
+
+    // Time a one-shot effect plays before it goes.
+    const float EFFECT_DURATION = 1f;
+
+    /// <summary>Plays the effect once at the world position, under the parent if one is given.</summary>
+    public void Start(EffectType type, Vector3 position, Transform parent)
+    {
+        GameObject effect = new GameObject(type.ToString());
+        effect.transform.SetParent(parent, false);
+        effect.transform.position = position;
+        effect.AddComponent<ParticleSystem>().Play();
+        Object.Destroy(effect, EFFECT_DURATION);
     }
 }

@@ -3,7 +3,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using Wizard;
-using Wizard.Data;
+using static Wizard.Data;
 /// <summary>
 /// Shows quest point progress on the battle result screen. The point counting runs in a fixed
 /// order: battle points, win bonus, total bonus, common missions, then character missions. Each

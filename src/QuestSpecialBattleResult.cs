@@ -3,7 +3,7 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Collections;
 using Wizard;
-using Wizard.Data;
+using static Wizard.Data;
 /// <summary>
 /// Result view for special-event quests. Small and large progress panels run the point animation,
 /// so the standard gauge methods are left empty and the standard panel is moved out of view.

@@ -18,6 +18,8 @@ public class UIManager : MonoBehaviour
         Prologue,
         Scenario,
         StorySelectPage,
+        QuestResult,
+        QuestSpecialResult,
     }
 
     public class ChangeViewSceneParam
@@ -93,5 +95,13 @@ public class UIManager : MonoBehaviour
         {
             _currentView.onMove();
         }
+    }
+
+    /// <summary>Opens a dialog that its close button closes, and a tap on its background too when isCloseOnBgTap.</summary>
+    public DialogBase CreateDialogClose(bool isCloseOnBgTap)
+    {
+        DialogBase dialog = Instantiate(Resources.Load<DialogBase>("UI/Dialog/DialogBase"), transform);
+        dialog.transform.Find("Bg").GetComponent<UIButton>().isEnabled = isCloseOnBgTap;
+        return dialog;
     }
 }

@@ -644,7 +644,8 @@ public class QuestBattleResult : MonoBehaviour
     {
         int points = initPoint;
         List<int> necessaryPointList = QuestFinish.data.NecessaryPointList;
-        for (int index = 0; index < necessaryPointList.Count; index++)
+        // The last level is never taken off: GetQuestLv stops there, so the points past it stay in it.
+        for (int index = 0; index < necessaryPointList.Count - 1; index++)
         {
             if (points < necessaryPointList[index])
             {

@@ -100,6 +100,7 @@ public class QuestResultTests
     [InlineData(80, "UpdateCommonMissionQuestPoint", 0, "190", "60", 0.6f)]
     [InlineData(80, "UpdateCommonMissionQuestPoint", 60, "250", "200", 0f)]
     [InlineData(80, "UpdateCharacterMissionQuestPoint", 0, "260", "190", 0.05f)]
+    [InlineData(640, "UpdateBonusQuestPoint", 0, "720", "0", 1f)]
     public void EachStageStartsWhereTheLastEndedWithItsLevelAndPointsInLevel(int point, string stage, int diffPoint, string shown, string rest, float fill)
     {
         Open(UIManager.ViewScene.QuestResult, point);

@@ -3,7 +3,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using Wizard;
-using Wizard.Data;
+using static Wizard.Data;
 /// <summary>
 /// Shows quest point progress on the battle result screen. The point counting runs in a fixed
 /// order: battle points, win bonus, total bonus, common missions, then character missions. Each
@@ -644,7 +644,8 @@ public class QuestBattleResult : MonoBehaviour
     {
         int points = initPoint;
         List<int> necessaryPointList = QuestFinish.data.NecessaryPointList;
-        for (int index = 0; index < necessaryPointList.Count; index++)
+        // The last level is never taken off: GetQuestLv stops there, so the points past it stay in it.
+        for (int index = 0; index < necessaryPointList.Count - 1; index++)
         {
             if (points < necessaryPointList[index])
             {

@@ -17,6 +17,12 @@ public static class Program
     private static readonly Dictionary<string, Action<string[]>> Entries = new Dictionary<string, Action<string[]>>
     {
         { "boot", args => { } },
+        { "tutorial-battle", args => { GameMgr.GetIns().SetBattleMgr(new Wizard.Battle.Tutorial.Tutorial3BattleMgr(new Wizard.BattleMgr.WithMulliganTutorialBattleMgrContentsCreator(new Wizard.Battle.Recovery.NullRecoveryRecordManager())));
+            UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Battle, null); } },
+        { "watch", args => { GameMgr.GetIns().IsWatchBattle = true; GameMgr.GetIns().SetBattleMgr(new NetworkBattleMgr(new Wizard.BattleMgr.BattleMgrContentsCreator(new Wizard.Battle.Recovery.NullRecoveryRecordManager())));
+            UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Battle, null); } },
+        { "network-ai", args => { GameMgr.GetIns().SetBattleMgr(new NetworkBattleMgr(new Wizard.BattleMgr.NetworkAIBattleMgrContentsCreator(new Wizard.Battle.Recovery.NullRecoveryRecordManager())));
+            UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Battle, null); } },
     };
 
     public static int Main(string[] argv)

@@ -39,4 +39,17 @@ public class GameMgr : MonoBehaviour
     {
         return _effectMgr;
     }
+
+    private BattleManagerBase _battleMgr;
+
+    /// <summary>Sets the battle that the Battle view starts.</summary>
+    public void SetBattleMgr(BattleManagerBase battleMgr)
+    {
+        _battleMgr = battleMgr;
+    }
+
+    public BattleManagerBase GetBattleMgr()
+    {
+        return _battleMgr;
+    }
 }

@@ -4,3 +4,9 @@ namespace BattleTest { }
 namespace BattleTest.BattleSetUtil { }
 namespace LandScape { }
 namespace MasterDataTable { }
+namespace Wizard.Battle.Command { }
+namespace Wizard.Battle.Command.Holder { }
+namespace Wizard.Battle.Player { }
+namespace Wizard.Battle.State { }
+namespace Wizard.Extension { }
+namespace Wizard.Script { }

@@ -94,4 +94,17 @@ public class UIManager : MonoBehaviour
             _currentView.onMove();
         }
     }
+
+    /// <summary>Gives the UI atlas to the sprites under go that have none (inactive ones too if includeInactive).</summary>
+    public void AttachAtlas(GameObject go, bool includeInactive)
+    {
+        var atlas = Resources.Load<UIAtlas>("UI/Atlas/UIAtlas");
+        foreach (UISprite sprite in go.GetComponentsInChildren<UISprite>(includeInactive))
+        {
+            if (sprite.atlas == null)
+            {
+                sprite.atlas = atlas;
+            }
+        }
+    }
 }

@@ -1,0 +1,107 @@
+using UnityEngine;
+using Wizard;
+using Wizard.Battle.Phase;
+using Wizard.Battle.Resource;
+using Wizard.Battle.UI;
+using Wizard.Battle.View.Vfx;
+using Wizard.BattleMgr;
+
+/// <summary>
+/// The current battle (GameMgr.SetBattleMgr), started by the Battle view: it builds both sides
+/// from the server's battle data, sets up their cards, then runs the player's turns: the main
+/// phase's vfx, the turn timer and, when the timer ends a turn, the AI's turn. Its contents
+/// creator picks the variants.
+/// </summary>
+public abstract class BattleManagerBase
+{
+    private TurnEndTimeController _turnEndTimeController;
+    private float _turnTime;
+
+    public BattleMgrContentsCreator ContentsCreator { get; private set; }
+    public BattlePlayer BattlePlayer { get; private set; }
+    public BattlePlayer BattleEnemy { get; private set; }
+    public MainPhase MainPhase { get; private set; }
+    public InputMgr TouchControl { get; private set; }
+    public VfxMgr VfxMgr { get; private set; }
+    public BattleResourceMgr BattleResourceMgr { get; private set; }
+    public RegisterActionManager RegisterActionManager { get; private set; }
+    public Prediction Prediction { get; private set; }
+
+    /// <summary>The Battle view the battle runs in.</summary>
+    public BattleUI UI { get; private set; }
+
+    protected BattleManagerBase(BattleMgrContentsCreator contentsCreator)
+    {
+        ContentsCreator = contentsCreator;
+    }
+
+    public static BattleManagerBase GetIns()
+    {
+        return GameMgr.GetIns().GetBattleMgr();
+    }
+
+    public BattlePlayer GetOpponent(BattleCardBase card)
+    {
+        return card.IsPlayer ? BattleEnemy : BattlePlayer;
+    }
+
+    /// <summary>Fetches the battle data, then sets the battle up in the view.</summary>
+    public void StartBattle(BattleUI ui)
+    {
+        UI = ui;
+        var data = new NetworkBattleData();
+        ui.StartCoroutine(Cute.Toolbox.NetworkManager.Connect(data, result => Setup(data)));
+    }
+
+    private void Setup(NetworkBattleData data)
+    {
+        VfxMgr = new VfxMgr();
+        BattleResourceMgr = new BattleResourceMgr();
+        RegisterActionManager = new RegisterActionManager();
+        TouchControl = new InputMgr(this);
+        Prediction = new Prediction(this);
+        BattlePlayer = new BattlePlayer(true, data.Player, UI.PlayerView, 1);
+        BattleEnemy = new BattlePlayer(false, data.Enemy, UI.EnemyView, BattlePlayer.Cards.Count + 1);
+        NetworkBattleSetupCardEvent setupCardEvent = ContentsCreator.CreateSetupCardEvent(this, RegisterActionManager, data);
+        setupCardEvent.Setup();
+        MainPhase = ContentsCreator.CreateMainPhase(this, new BattleLogManager(UI.LogWindow));
+        _turnEndTimeController = ContentsCreator.CreateTurnEndTimeController(this, BattlePlayer, UI.TurnEndButton);
+        _turnTime = data.TurnTime;
+        Debug.Log("Battle: " + MainPhase.GetType().Name + ", " + _turnEndTimeController.GetType().Name + ", "
+            + setupCardEvent.GetType().Name + " (card actions set up: " + RegisterActionManager.Count + ")");
+        StartTurn();
+    }
+
+    private void StartTurn()
+    {
+        BattlePlayer.Cards.ForEach(card => card.CanAttack = true);
+        VfxMgr.RegisterImmediateVfx(MainPhase.Start());
+        _turnEndTimeController.StartTurn(_turnTime);
+    }
+
+    /// <summary>
+    /// Ends the player's turn. The opponent's turn is its AI's (a watched battle's turns never
+    /// end here): the AI reads the battle through its virtual field, then the player's next turn
+    /// starts.
+    /// </summary>
+    public void TurnEnd()
+    {
+        Debug.Log("Turn end; AI turn");
+        foreach (AIVirtualCard card in new AIVirtualField(this).Cards)
+        {
+            Debug.Log("AI copy: " + card);
+        }
+        StartTurn();
+    }
+
+    /// <summary>Runs each frame: the vfx, then the turn timer.</summary>
+    public void Update()
+    {
+        if (VfxMgr == null)
+        {
+            return;
+        }
+        VfxMgr.Update();
+        _turnEndTimeController.Update();
+    }
+}

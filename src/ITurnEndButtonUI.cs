@@ -1,0 +1,7 @@
+/// <summary>
+/// Shows the time left in the turn.
+/// </summary>
+public interface ITurnEndButtonUI
+{
+    void SetRestTime(float restTime, bool isShowingAlert);
+}

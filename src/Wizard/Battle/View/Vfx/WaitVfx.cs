@@ -1,0 +1,35 @@
+using UnityEngine;
+
+namespace Wizard.Battle.View.Vfx
+{
+    /// <summary>
+    /// Lasts the given seconds of game time.
+    /// </summary>
+    public class WaitVfx : VfxBase
+    {
+        private readonly float _seconds;
+        private float _restTime;
+
+        private WaitVfx(float seconds)
+        {
+            _seconds = seconds;
+        }
+
+        public static WaitVfx Create(float seconds)
+        {
+            return new WaitVfx(seconds);
+        }
+
+        public override void Play()
+        {
+            _restTime = _seconds;
+            IsEnd = _restTime <= 0f;
+        }
+
+        public override void Update()
+        {
+            _restTime -= Time.deltaTime;
+            IsEnd = _restTime <= 0f;
+        }
+    }
+}

@@ -7,10 +7,9 @@ using Wizard.Battle.View.Vfx;
 using Wizard.BattleMgr;
 
 /// <summary>
-/// The current battle (GameMgr.SetBattleMgr), started by the Battle view: it builds both sides
-/// from the server's battle data, sets up their cards, then runs the player's turns: the main
-/// phase's vfx, the turn timer and, when the timer ends a turn, the AI's turn. Its contents
-/// creator picks the variants.
+/// The current battle (GameMgr.SetBattleMgr), started by the Battle view: builds both sides from
+/// the server's battle data, sets up their cards, then runs the player's turns (main phase vfx,
+/// turn timer) and the AI's. Its contents creator picks the variants.
 /// </summary>
 public abstract class BattleManagerBase
 {
@@ -45,7 +44,6 @@ public abstract class BattleManagerBase
         return card.IsPlayer ? BattleEnemy : BattlePlayer;
     }
 
-    /// <summary>Fetches the battle data, then sets the battle up in the view.</summary>
     public void StartBattle(BattleUI ui)
     {
         UI = ui;
@@ -79,11 +77,7 @@ public abstract class BattleManagerBase
         _turnEndTimeController.StartTurn(_turnTime);
     }
 
-    /// <summary>
-    /// Ends the player's turn. The opponent's turn is its AI's (a watched battle's turns never
-    /// end here): the AI reads the battle through its virtual field, then the player's next turn
-    /// starts.
-    /// </summary>
+    /// <summary>Ends the player's turn; the AI's turn (a watched battle's turns never end here) reads its virtual field.</summary>
     public void TurnEnd()
     {
         Debug.Log("Turn end; AI turn");
@@ -94,7 +88,6 @@ public abstract class BattleManagerBase
         StartTurn();
     }
 
-    /// <summary>Runs each frame: the vfx, then the turn timer.</summary>
     public void Update()
     {
         if (VfxMgr == null)

@@ -11,7 +11,6 @@ public class BattlePlayer
     /// <summary>How long the PP total takes to show when animated.</summary>
     private const float PP_ANIMATION_TIME = 0.5f;
 
-    public bool IsPlayer { get; private set; }
     public int PpTotal { get; private set; }
     public List<BattleCardBase> Cards { get; private set; }
     public BattlePlayerBattleView PlayerBattleView { get; private set; }
@@ -24,7 +23,6 @@ public class BattlePlayer
     /// <summary>Cards are numbered from firstIndex on, in the data's order.</summary>
     public BattlePlayer(bool isPlayer, JsonData data, BattlePlayerBattleView view, int firstIndex)
     {
-        IsPlayer = isPlayer;
         PpTotal = (int)data["pp"];
         PlayerBattleView = view;
         Cards = new List<BattleCardBase>();

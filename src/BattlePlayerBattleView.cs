@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Wizard.Battle.View;
 
-/// <summary>
-/// A side's part of the Battle view: its PP total and its field of cards.
-/// </summary>
+/// <summary>A side's part of the Battle view: its PP total and its field of cards.</summary>
 public class BattlePlayerBattleView : MonoBehaviour
 {
     private const float CARD_SPACING = 160f;

@@ -1,6 +1,4 @@
-/// <summary>
-/// Shows the time left in the turn.
-/// </summary>
+/// <summary>Shows the time left in the turn.</summary>
 public interface ITurnEndButtonUI
 {
     void SetRestTime(float restTime, bool isShowingAlert);

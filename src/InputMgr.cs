@@ -2,9 +2,8 @@ using System;
 using Wizard.Battle.Touch;
 
 /// <summary>
-/// The battle's touch control: a tap on one of the player's followers that may attack, once the
-/// main phase takes touches, chooses it and makes an attack-target touch processor; while one
-/// runs, taps go to the handlers it registered.
+/// The battle's touch control: once the main phase takes touches, a tap on a player's follower
+/// that may attack makes an attack-target touch processor; taps then go to its handlers.
 /// </summary>
 public class InputMgr
 {

@@ -2,9 +2,8 @@ using UnityEngine;
 using Wizard.Battle.View.Vfx;
 
 /// <summary>
-/// Shows the forecasts of the attack being chosen: death on a target the attack would destroy,
-/// banish on each target when the attacker's skill banishes, random on an attacker whose skill
-/// picks its target at random.
+/// The forecasts of the attack being chosen: death on a target it would destroy, banish on each
+/// target of a banishing attacker, random on an attacker picking its target at random.
 /// </summary>
 public class Prediction
 {

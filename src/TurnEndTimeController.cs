@@ -7,7 +7,6 @@ using UnityEngine;
 /// </summary>
 public class TurnEndTimeController
 {
-    /// <summary>The alert shows for the last seconds of the turn.</summary>
     private const float ALERT_TIME = 10f;
 
     protected readonly BattleManagerBase _battleMgr;

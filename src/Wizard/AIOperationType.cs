@@ -1,8 +1,6 @@
 namespace Wizard
 {
-	/// <summary>
-	/// What an AI move does.
-	/// </summary>
+	/// <summary>What an AI move does.</summary>
 	public enum AIOperationType
 	{
 		Play,

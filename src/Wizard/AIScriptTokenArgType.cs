@@ -1,8 +1,6 @@
 namespace Wizard
 {
-	/// <summary>
-	/// How the AI's script picks its targets.
-	/// </summary>
+	/// <summary>How the AI's script picks its targets.</summary>
 	public enum AIScriptTokenArgType
 	{
 		Random,

@@ -4,9 +4,7 @@ using Wizard.Battle.UI;
 
 namespace Wizard.BattleMgr
 {
-    /// <summary>
-    /// The tutorial battle's parts: its main phase is the tutorial's.
-    /// </summary>
+    /// <summary>The tutorial battle's parts: its main phase is the tutorial's.</summary>
     public class WithMulliganTutorialBattleMgrContentsCreator : BattleMgrContentsCreator
     {
         public WithMulliganTutorialBattleMgrContentsCreator(IRecoveryRecordManager recoveryRecordManager) : base(recoveryRecordManager)

@@ -5,9 +5,8 @@ using Wizard.Battle.View.Vfx;
 namespace Wizard.Battle.Phase
 {
     /// <summary>
-    /// The player's turn. Start resets the input and makes the buttons untouchable, plays Setup's
-    /// vfx (which enables touch at its end), then makes them touchable again. Attacks resolve
-    /// here and go to the battle log.
+    /// The player's turn: Start resets the input, makes the buttons untouchable, plays Setup's vfx
+    /// (enabling touch at its end), then makes them touchable. Attacks resolve here.
     /// </summary>
     public class MainPhase
     {
@@ -44,6 +43,8 @@ namespace Wizard.Battle.Phase
         {
             return SequentialVfxPlayer.Create(
                 CreateUpdateBattlePlayersVfx(),
+                _battlePlayer.SetPpTotal(_battlePlayer.PpTotal, false, null),
+                _battleEnemy.SetPpTotal(_battleEnemy.PpTotal, false, null),
                 InstantVfx.Create(() =>
                 {
                     _enableTouch = true;
@@ -78,10 +79,7 @@ namespace Wizard.Battle.Phase
             }
         }
 
-        /// <summary>
-        /// The attacker fights the target (a random one of the target's side if its skill says
-        /// so), or banishes it if its skill banishes; the result goes to the log.
-        /// </summary>
+        /// <summary>The attacker fights the target (a random one if its skill says so) or banishes it; the log gets the result.</summary>
         public void Attack(BattleCardBase attacker, BattleCardBase target)
         {
             BattlePlayer opponent = _battleManager.GetOpponent(attacker);

@@ -2,9 +2,7 @@ using UnityEngine;
 
 namespace Wizard.Battle.Resource
 {
-    /// <summary>
-    /// Loads the battle's views through the game's resource manager.
-    /// </summary>
+    /// <summary>Loads the battle's views through the game's resource manager.</summary>
     public class BattleResourceMgr : IBattleResourceMgr
     {
         public GameObject LoadObject(string path)

@@ -2,9 +2,7 @@ using UnityEngine;
 
 namespace Wizard.Battle.Resource
 {
-    /// <summary>
-    /// Where the battle loads its views from.
-    /// </summary>
+    /// <summary>Where the battle loads its views from.</summary>
     public interface IBattleResourceMgr
     {
         GameObject LoadObject(string path);

@@ -2,9 +2,7 @@ using System;
 
 namespace Wizard.Battle.View.Vfx
 {
-    /// <summary>
-    /// Runs one action when played and ends at once.
-    /// </summary>
+    /// <summary>Runs one action when played and ends at once.</summary>
     public class InstantVfx : VfxBase
     {
         private readonly Action _action;

@@ -2,9 +2,7 @@ using System.Collections.Generic;
 
 namespace Wizard.Battle.View.Vfx
 {
-    /// <summary>
-    /// Plays its vfx all at once; ends when all of them have.
-    /// </summary>
+    /// <summary>Plays its vfx all at once; ends when all of them have.</summary>
     public class ParallelVfxPlayer : VfxBase
     {
         private readonly List<VfxBase> _vfxList = new List<VfxBase>();

@@ -2,9 +2,7 @@ using System.Collections.Generic;
 
 namespace Wizard.Battle.View.Vfx
 {
-    /// <summary>
-    /// Plays its vfx one after another; ends with the last.
-    /// </summary>
+    /// <summary>Plays its vfx one after another; ends with the last.</summary>
     public class SequentialVfxPlayer : VfxBase
     {
         private readonly List<VfxBase> _vfxList = new List<VfxBase>();

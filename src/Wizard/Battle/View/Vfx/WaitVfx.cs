@@ -2,17 +2,14 @@ using UnityEngine;
 
 namespace Wizard.Battle.View.Vfx
 {
-    /// <summary>
-    /// Lasts the given seconds of game time.
-    /// </summary>
+    /// <summary>Lasts the given seconds of game time.</summary>
     public class WaitVfx : VfxBase
     {
-        private readonly float _seconds;
         private float _restTime;
 
         private WaitVfx(float seconds)
         {
-            _seconds = seconds;
+            _restTime = seconds;
         }
 
         public static WaitVfx Create(float seconds)
@@ -22,7 +19,6 @@ namespace Wizard.Battle.View.Vfx
 
         public override void Play()
         {
-            _restTime = _seconds;
             IsEnd = _restTime <= 0f;
         }
 

@@ -12,8 +12,10 @@ using Wizard.Battle.View.Vfx;
 using Wizard.BattleMgr;
 using Xunit;
 
-public class BattleTests
+public class BattleTests : IDisposable
 {
+    private static readonly Action<string> s_sink = Debug.Sink;
+
     private const string Data = @"{ ""battle/start"": { ""turn_time"": 20,
       ""player"": { ""pp"": 3, ""cards"": [
         { ""name"": ""Goblin"", ""type"": ""unit"", ""cost"": 1, ""atk"": 1, ""life"": 2, ""place"": ""field"" },
@@ -42,6 +44,11 @@ public class BattleTests
         Engine.Frame();
         Engine.Frame();
         return mgr;
+    }
+
+    public void Dispose()
+    {
+        Debug.Sink = s_sink;
     }
 
     private BattleManagerBase OpenTutorial()

@@ -19,6 +19,12 @@ public static class Program
         { "boot", args => { } },
         { "quest-result", args => { GameMgr.GetIns().GetDataMgr().m_BattleType = DataMgr.BattleType.Quest; UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.QuestResult, null); } },
         { "special-quest-result", args => { GameMgr.GetIns().GetDataMgr().m_BattleType = DataMgr.BattleType.Quest; UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.QuestSpecialResult, null); } },
+        { "tutorial-battle", args => { GameMgr.GetIns().SetBattleMgr(new Wizard.Battle.Tutorial.Tutorial3BattleMgr(new Wizard.BattleMgr.WithMulliganTutorialBattleMgrContentsCreator(new Wizard.Battle.Recovery.NullRecoveryRecordManager())));
+            UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Battle, null); } },
+        { "watch", args => { GameMgr.GetIns().IsWatchBattle = true; GameMgr.GetIns().SetBattleMgr(new NetworkBattleMgr(new Wizard.BattleMgr.BattleMgrContentsCreator(new Wizard.Battle.Recovery.NullRecoveryRecordManager())));
+            UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Battle, null); } },
+        { "network-ai", args => { GameMgr.GetIns().SetBattleMgr(new NetworkBattleMgr(new Wizard.BattleMgr.NetworkAIBattleMgrContentsCreator(new Wizard.Battle.Recovery.NullRecoveryRecordManager())));
+            UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Battle, null); } },
     };
 
     public static int Main(string[] argv)

@@ -104,4 +104,17 @@ public class UIManager : MonoBehaviour
         dialog.transform.Find("Bg").GetComponent<UIButton>().isEnabled = isCloseOnBgTap;
         return dialog;
     }
+
+    /// <summary>Gives the UI atlas to the sprites under go that have none (inactive ones too if includeInactive).</summary>
+    public void AttachAtlas(GameObject go, bool includeInactive)
+    {
+        var atlas = Resources.Load<UIAtlas>("UI/Atlas/UIAtlas");
+        foreach (UISprite sprite in go.GetComponentsInChildren<UISprite>(includeInactive))
+        {
+            if (sprite.atlas == null)
+            {
+                sprite.atlas = atlas;
+            }
+        }
+    }
 }

@@ -1,0 +1,7 @@
+namespace Wizard.Battle.Recovery
+{
+    /// <summary>Keeps the record a broken-off battle is recovered from.</summary>
+    public interface IRecoveryRecordManager
+    {
+    }
+}

@@ -1,3 +1,6 @@
+using System;
+using UnityEngine;
+
 /// <summary>
 /// Makes and runs the game's effects.
 /// </summary>
@@ -9,5 +12,55 @@ public class EffectMgr
         CMN_MAP_PLAYERICON,
         CMN_RESULT_GAUGE_1,
         CMN_TUTORIAL_TAP_1,
+        CMN_MAP_CLEAR_1,
+    }
+
+    private TextAsset _commonEffectData;
+
+    /// <summary>Starts a lasting effect on the target (an object named after its type under it), unless it already plays there.</summary>
+    public Effect StartBuff(EffectType type, GameObject target)
+    {
+        Effect effect = FindBuff(type, target);
+        if (effect == null)
+        {
+            var go = new GameObject(type.ToString());
+            go.transform.SetParent(target.transform, false);
+            effect = go.AddComponent<Effect>();
+            effect.Type = type;
+        }
+        return effect;
+    }
+
+    public void StopBuff(EffectType type, GameObject target)
+    {
+        Effect effect = FindBuff(type, target);
+        if (effect != null)
+        {
+            UnityEngine.Object.Destroy(effect.gameObject);
+        }
+    }
+
+    private static Effect FindBuff(EffectType type, GameObject target)
+    {
+        return Array.Find(target.GetComponentsInChildren<Effect>(true), e => e.Type == type && e.transform.parent == target.transform);
+    }
+
+    /// <summary>Plays a one-shot effect at a screen position (logged).</summary>
+    public void Start(EffectType type, float x, float y)
+    {
+        Debug.Log("effect " + type + " at " + x + ", " + y);
+    }
+
+    /// <summary>Loads the data of a group of common effects, then calls onLoaded.</summary>
+    public void InitCommonEffect(string path, bool isBattle, bool isPreload, bool isAsync, Action onLoaded)
+    {
+        _commonEffectData = Resources.Load<TextAsset>(path);
+        onLoaded.Call();
+    }
+
+    /// <summary>Lets go of the effects made from the latest common effect data.</summary>
+    public void DisposeLatestMadeEffects()
+    {
+        _commonEffectData = null;
     }
 }

@@ -39,4 +39,12 @@ public class GameMgr : MonoBehaviour
     {
         return _effectMgr;
     }
+
+    private BattleManagerBase _battleMgr;
+
+    /// <summary>Makes the battle the current one; the Battle view starts it.</summary>
+    public void SetBattleMgr(BattleManagerBase battleMgr)
+    {
+        _battleMgr = battleMgr;
+    }
 }

@@ -13,4 +13,15 @@ public class SoundMgr
         }
         Debug.Log("se " + type);
     }
+
+    /// <summary>Loads a cue sheet of sounds for the scene that plays them.</summary>
+    public void LoadSe(string cueSheetName)
+    {
+        Debug.Log("se sheet " + cueSheetName + " loaded");
+    }
+
+    public void UnloadSe(string cueSheetName)
+    {
+        Debug.Log("se sheet " + cueSheetName + " unloaded");
+    }
 }

@@ -39,4 +39,24 @@ public class UIBase : MonoBehaviour
     protected virtual void onClose()
     {
     }
+
+    /// <summary>Slides a part of the view to x (local) in time seconds, then calls onComplete.</summary>
+    public void MoveToScreenObj(GameObject obj, float x, float time, System.Action onComplete)
+    {
+        iTween.Stop(obj);
+        iTween.MoveTo(obj, iTween.Hash("x", x, "islocal", true, "time", time));
+        StartCoroutine(CallAfter(time, onComplete));
+    }
+
+    private System.Collections.IEnumerator CallAfter(float time, System.Action onComplete)
+    {
+        yield return new WaitForSeconds(time);
+        onComplete.Call();
+    }
+
+    /// <summary>Sets the view's assets up once its parts are made: they are drawn from the next frame.</summary>
+    public System.Collections.IEnumerator assetSetting()
+    {
+        yield return null;
+    }
 }

@@ -94,4 +94,95 @@ public class UIManager : MonoBehaviour
             _currentView.onMove();
         }
     }
+
+    private const float FADE_IN_TIME = 0.3f;
+
+    private GameObject _inSceneLoading;
+    private GameObject _notTouch;
+
+    /// <summary>The menu bar at the bottom, on the views that show it.</summary>
+    public Footer _Footer;
+
+    /// <summary>Shows the loading screen over the view scene while it gets ready.</summary>
+    public void createInSceneLoading(bool isFade, bool isTips, bool isNotTouch, int depth)
+    {
+        SetCover(ref _inSceneLoading, "InSceneLoading", true);
+    }
+
+    public void closeInSceneLoading(bool isFade)
+    {
+        SetCover(ref _inSceneLoading, "InSceneLoading", false);
+    }
+
+    /// <summary>Covers the screen so that it takes no touch, until offNotTouch.</summary>
+    public void OpenNotTouch()
+    {
+        SetCover(ref _notTouch, "NotTouch", true);
+    }
+
+    public void offNotTouch()
+    {
+        SetCover(ref _notTouch, "NotTouch", false);
+    }
+
+    private void SetCover(ref GameObject cover, string name, bool isShow)
+    {
+        if (cover == null)
+        {
+            cover = new GameObject(name);
+            cover.transform.SetParent(transform, false);
+        }
+        cover.SetActive(isShow);
+    }
+
+    /// <summary>The view scene is ready: the loading screen goes, the view fades in, then onFadeInEnd.</summary>
+    public void OnReadyViewScene(bool isCloseInSceneLoading, Action onFadeInStart, Action onFadeInEnd)
+    {
+        if (isCloseInSceneLoading)
+        {
+            closeInSceneLoading(true);
+        }
+        onFadeInStart.Call();
+        StartCoroutine(FadeIn(onFadeInEnd));
+    }
+
+    private System.Collections.IEnumerator FadeIn(Action onFadeInEnd)
+    {
+        yield return new WaitForSeconds(FADE_IN_TIME);
+        onFadeInEnd.Call();
+    }
+
+    /// <summary>Puts the top bar on a view: its title and a back button to backScene.</summary>
+    public TopBar CreateTopBar(GameObject parent, string title, ViewScene backScene, bool isBackButtonHidden, ChangeViewSceneParam param)
+    {
+        TopBar topBar = Instantiate(Resources.Load<TopBar>("UI/TopBar"), parent.transform);
+        topBar.Setup(title, backScene, isBackButtonHidden, param);
+        return topBar;
+    }
+
+    /// <summary>Opens a dialog over everything; the newest dialog is first to take a touch. No back key here to close it.</summary>
+    public DialogBase CreateDialogClose(bool isBackKeyClose = true)
+    {
+        DialogBase dialog = Instantiate(Resources.Load<DialogBase>("UI/Dialog/DialogBase"), transform);
+        dialog.transform.SetAsFirstSibling();
+        return dialog;
+    }
+
+    public DialogBase CreateConfirmationDialog(string text, string title)
+    {
+        DialogBase dialog = CreateDialogClose();
+        dialog.SetTitleLabel(title);
+        dialog.SetText(text, true);
+        return dialog;
+    }
+
+    /// <summary>Offers to copy a recommended deck into the player's own decks before it is used.</summary>
+    public DialogBase CreateRecommendCopyDialog(DeckData deck, Action onCopy, Action onCancel)
+    {
+        DialogBase dialog = CreateConfirmationDialog(string.Format(SystemText.Get("Deck_0001"), deck.deck_name), SystemText.Get("Deck_0002"));
+        dialog.SetButtonLayout(DialogBase.ButtonLayout.BlueBtn_CancelBtn);
+        dialog.onPushButton1 = onCopy;
+        dialog.onPushButton2 = onCancel;
+        return dialog;
+    }
 }

@@ -22,6 +22,9 @@ namespace Cute
             ClassCharaTexture,
             Effect2D,
             StorySubChapterBtnTexture,
+            StoryChapterHeader,
+            StoryMap,
+            ItemIcon,
         }
 
         private static readonly Dictionary<AssetLoadPathType, string> AssetFolders = new Dictionary<AssetLoadPathType, string>
@@ -35,6 +38,9 @@ namespace Cute
             { AssetLoadPathType.ClassCharaTexture, "ClassChara/Texture/" },
             { AssetLoadPathType.Effect2D, "Effect/2D/" },
             { AssetLoadPathType.StorySubChapterBtnTexture, "Story/SubChapterBtn/" },
+            { AssetLoadPathType.StoryChapterHeader, "Story/ChapterHeader/" },
+            { AssetLoadPathType.StoryMap, "Story/Map/" },
+            { AssetLoadPathType.ItemIcon, "Item/Icon/" },
         };
 
         private readonly HashSet<string> _loadedAssetPaths = new HashSet<string>();

@@ -26,5 +26,11 @@ namespace Wizard
             string text;
             return _texts.TryGetValue(key, out text) ? text : key;
         }
+
+        /// <summary>The text of the key with its {0}, {1} … filled in.</summary>
+        public string Get(string key, string[] args)
+        {
+            return string.Format(Get(key), args);
+        }
     }
 }

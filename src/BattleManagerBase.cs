@@ -1,0 +1,6 @@
+/// <summary>
+/// A battle: what GameMgr holds as the current one. The kinds of battle derive from it.
+/// </summary>
+public class BattleManagerBase
+{
+}

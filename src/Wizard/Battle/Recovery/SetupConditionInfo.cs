@@ -1,0 +1,25 @@
+namespace Wizard.Battle.Recovery
+{
+    /// <summary>
+    /// The setup condition of a battle-recovery record: both sides and the story selection the
+    /// battle was started with.
+    /// </summary>
+    public class SetupConditionInfo
+    {
+        public class SideInfo
+        {
+            public string EmoteId = "";
+            public int ClassId;
+        }
+
+        public SideInfo PlayerInfo = new SideInfo();
+        public SideInfo EnemyInfo = new SideInfo();
+        public int ScenarioCurrentChapterNumber;
+        public int ScenarioNextChapterNumber;
+        public int ScenarioNumberOfUnlockedChapters;
+        public int ScenarioDeckClassId;
+        public int ScenarioDeckNo;
+        public bool ScenarioDeckIsPreBuild;
+        public bool ScenarioDeckIsTrial;
+    }
+}

@@ -1,0 +1,13 @@
+namespace Wizard
+{
+    /// <summary>
+    /// A leader of the master data: character, class, skin and name.
+    /// </summary>
+    public class ClassCharacterMasterData
+    {
+        public int chara_id;
+        public int class_id;
+        public int skin_id;
+        public string name;
+    }
+}

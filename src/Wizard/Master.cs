@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using LitJson;
+using UnityEngine;
+
+namespace Wizard
+{
+    /// <summary>
+    /// The master data read from src/Resources/Master: characters, the story AI settings, the AI
+    /// deck files (CSV, loaded into the AI library on demand) and the tutorial chapters.
+    /// </summary>
+    public class Master
+    {
+        public class AICsvLoadingInfo
+        {
+            public int DeckId;
+            public int StyleId;
+            public int EmoteId;
+
+            public AICsvLoadingInfo(int deckId, int styleId, int emoteId)
+            {
+                DeckId = deckId;
+                StyleId = styleId;
+                EmoteId = emoteId;
+            }
+        }
+
+        public class StoryAISettingDataList : List<StoryAISettingData>
+        {
+            public StoryAISettingData GetSettingData(int aiId)
+            {
+                return Find(setting => setting.Id == aiId);
+            }
+        }
+
+        public class AIDeckFileNameDictionary : Dictionary<string, string>
+        {
+            public string GetFileName(int deckId)
+            {
+                return this[deckId.ToString()];
+            }
+        }
+
+        public List<ClassCharacterMasterData> ClassCharacterList = Load<List<ClassCharacterMasterData>>("ClassCharacter");
+        public StoryAISettingDataList StoryAISettingList = Load<StoryAISettingDataList>("StoryAISetting");
+        public AIDeckFileNameDictionary AIDeckFileNameList = Load<AIDeckFileNameDictionary>("AIDeckFileName");
+        public List<TutorialAreaSelect> TutorialAreaSelectList = Load<List<TutorialAreaSelect>>("TutorialAreaSelect");
+
+        /// <summary>Reads a master file; empty if the game ships none.</summary>
+        public static T Load<T>(string name) where T : new()
+        {
+            var text = Resources.Load<TextAsset>("Master/" + name);
+            return text == null ? new T() : JsonMapper.ToObject<T>(text.text);
+        }
+
+        /// <summary>Loads the AI decks into the AI library, then calls onLoaded.</summary>
+        public void LoadAICsvList(List<AICsvLoadingInfo> infos, Action onLoaded)
+        {
+            foreach (AICsvLoadingInfo info in infos)
+            {
+                string key = "ai/" + AIDeckFileNameList.GetFileName(info.DeckId);
+                GameMgr.GetIns().GetDataMgr().m_AIDataLibrary.LoadDeckData(key, Resources.Load<TextAsset>("Master/" + key).text);
+            }
+            onLoaded.Call();
+        }
+    }
+}

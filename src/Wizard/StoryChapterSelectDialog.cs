@@ -1,0 +1,43 @@
+using System;
+using UnityEngine;
+
+namespace Wizard
+{
+    /// <summary>
+    /// The sub-chapter dialog's content: one button a sub-chapter (its art and title) and one for
+    /// all of them.
+    /// </summary>
+    public class StoryChapterSelectDialog : MonoBehaviour
+    {
+        [SerializeField]
+        private UIButton _subChapterOriginal;
+        [SerializeField]
+        private UIButton _allButton;
+        [SerializeField]
+        private UITexture _allTexture;
+
+        public void Initialize(ScenarioSummary summary, StoryInfoData storyInfoData, Action<StoryInfoData.SubChapterData> onSelect, Action onSelectAll)
+        {
+            _subChapterOriginal.gameObject.SetActive(false);
+            foreach (StoryInfoData.SubChapterData subChapter in storyInfoData.SubChapterDatas)
+            {
+                UIButton button = Instantiate(_subChapterOriginal, transform);
+                button.name = "subchapter_" + subChapter.SubChapterId;
+                button.gameObject.SetActive(true);
+                button.GetComponent<UITexture>().mainTexture = LoadButtonTexture(subChapter.BtnLoadPath);
+                ScenarioSummary.Data data = summary.GetData(AreaSelectUI.SelectStoryClassId, storyInfoData.chapter_id, subChapter.SubChapterId);
+                button.GetComponentInChildren<UILabel>().text = data != null ? data.Title : "";
+                var picked = subChapter;
+                EventDelegate.Add(button.onClick, () => onSelect(picked));
+            }
+            _allTexture.mainTexture = LoadButtonTexture(storyInfoData.AllReadButtonPath);
+            EventDelegate.Add(_allButton.onClick, () => onSelectAll());
+        }
+
+        private static Texture LoadButtonTexture(string buttonPath)
+        {
+            var resources = Cute.Toolbox.ResourcesManager;
+            return resources.LoadObject<Texture>(resources.GetAssetTypePath(buttonPath + "_off", Cute.ResourcesManager.AssetLoadPathType.StorySubChapterBtnTexture));
+        }
+    }
+}

@@ -17,6 +17,8 @@ public static class Program
     private static readonly Dictionary<string, Action<string[]>> Entries = new Dictionary<string, Action<string[]>>
     {
         { "boot", args => { } },
+        { "story", args => { AreaSelectUI._selectSectionId = args.Length > 0 ? int.Parse(args[0]) : 1; AreaSelectUI._selectCharaId = args.Length > 1 ? int.Parse(args[1]) : 1;
+            UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.AreaSelect, null); } },
     };
 
     public static int Main(string[] argv)

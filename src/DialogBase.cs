@@ -2,15 +2,16 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// A dialog over the view: a frame of a size, a title, a text or a content object, and its buttons
-/// (button 1 decides, button 2 cancels or closes). A button closes the dialog, then calls its handler.
+/// A dialog: a window of a size with a title, a text or the content handed to it and a row of
+/// buttons: a close button, or a blue button and a cancel button, each closing the dialog before
+/// its handler (onPushButton1, onPushButton2) runs.
 /// </summary>
 public class DialogBase : MonoBehaviour
 {
     public enum Size
     {
-        S,
         M,
+        S,
         XL,
     }
 
@@ -20,86 +21,96 @@ public class DialogBase : MonoBehaviour
         BlueBtn_CancelBtn,
     }
 
-    private static readonly Vector2[] FrameSizes = { new Vector2(640, 360), new Vector2(900, 560), new Vector2(1280, 720) };
+    // Window width and height for each Size.
+    static readonly Vector2[] SIZES = { new Vector2(900f, 600f), new Vector2(640f, 360f), new Vector2(1280f, 720f) };
 
     [SerializeField]
-    private UIWidget _frame;
+    UISprite _window;
+
     [SerializeField]
-    private UILabel _titleLabel;
+    UILabel _titleLabel;
+
     [SerializeField]
-    private GameObject _scrollView;
+    Transform _objRoot;
+
     [SerializeField]
-    private UILabel _textLabel;
+    GameObject _closeBtn;
+
     [SerializeField]
-    private GameObject _objRoot;
+    UILabel _textLabel;
+
     [SerializeField]
-    private UIButton _button1;
+    UILabel _btn1Label;
+
     [SerializeField]
-    private UILabel _button1Label;
-    [SerializeField]
-    private UILabel _button2Label;
+    UILabel _btn2Label;
 
     public Action onPushButton1;
+
     public Action onPushButton2;
+
     public Se.TYPE ClickSe_Btn1 = Se.TYPE.SYS_BTN_DECIDE;
 
     public void SetSize(Size size)
     {
-        _frame.width = (int)FrameSizes[(int)size].x;
-        _frame.height = (int)FrameSizes[(int)size].y;
+        this._window.width = (int)SIZES[(int)size].x;
+        this._window.height = (int)SIZES[(int)size].y;
     }
 
     public void SetTitleLabel(string title)
     {
-        _titleLabel.text = title;
+        this._titleLabel.text = title;
     }
 
     public void SetText(string text, bool isScroll)
     {
-        _textLabel.text = text;
-        SetScrollViewActive(isScroll);
+        this._textLabel.text = text;
+        this.SetScrollViewActive(isScroll);
     }
 
+    /// <summary>Shows or hides the text's scroll view.</summary>
     public void SetScrollViewActive(bool isActive)
     {
-        _scrollView.SetActive(isActive);
+        this._textLabel.transform.parent.gameObject.SetActive(isActive);
     }
 
     public void SetButtonLayout(ButtonLayout layout)
     {
-        _button1.gameObject.SetActive(layout == ButtonLayout.BlueBtn_CancelBtn);
-        _button2Label.text = SystemText.Get(layout == ButtonLayout.CloseBtn ? "Common_0004" : "Common_0005");
+        this._closeBtn.SetActive(layout == ButtonLayout.CloseBtn);
+        this._btn1Label.transform.parent.gameObject.SetActive(layout == ButtonLayout.BlueBtn_CancelBtn);
+        this._btn2Label.transform.parent.gameObject.SetActive(layout == ButtonLayout.BlueBtn_CancelBtn);
     }
 
     /// <summary>The buttons' texts; null keeps a button's text.</summary>
-    public void SetButtonText(string button1, string button2, string button3, string button4)
+    public void SetButtonText(string btn1, string btn2, string btn3, string btn4)
     {
-        _button1Label.text = button1 ?? _button1Label.text;
-        _button2Label.text = button2 ?? _button2Label.text;
+        this._btn1Label.text = btn1 ?? this._btn1Label.text;
+        this._btn2Label.text = btn2 ?? this._btn2Label.text;
     }
 
-    /// <summary>Puts a content object in the dialog.</summary>
+    /// <summary>Puts the content into the window and shows it.</summary>
     public void SetObj(GameObject obj)
     {
-        obj.transform.SetParent(_objRoot.transform, false);
+        obj.transform.SetParent(this._objRoot, false);
+        obj.SetActive(true);
     }
 
     public void Close()
     {
-        Destroy(gameObject);
+        Destroy(this.gameObject);
     }
 
-    private void OnClickButton1()
+    void OnClickBtn1()
     {
-        GameMgr.GetIns().GetSoundMgr().PlaySe(ClickSe_Btn1);
-        Close();
-        onPushButton1.Call();
+        GameMgr.GetIns().GetSoundMgr().PlaySe(this.ClickSe_Btn1);
+        this.Close();
+        this.onPushButton1.Call();
     }
 
-    private void OnClickButton2()
+    void OnClickBtn2()
     {
         GameMgr.GetIns().GetSoundMgr().PlaySe(Se.TYPE.SYS_COMMON_BUTTON);
-        Close();
-        onPushButton2.Call();
+        this.Close();
+        this.onPushButton2.Call();
     }
 }

@@ -2187,6 +2187,7 @@ public class AreaSelectUI : UIBase
                         OnEndScenarioSummary(null);
                     }
                 };
+            dia.onPushButton2 = OnCancelScenarioSummary;
             dia.SetButtonLayout(DialogBase.ButtonLayout.BlueBtn_CancelBtn);
             dia.SetButtonText(Wizard.Data.SystemText.Get("Dia_ChapterSelect_001_Button"), null, null, null);
             dia.ClickSe_Btn1 = Se.TYPE.NONE;

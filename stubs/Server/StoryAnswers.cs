@@ -1,6 +1,7 @@
 // Stand-in for the game server: the story requests. Story info is the data's "story_info" entry
 // "<section>_<chara>" with the cards under maintenance; the deck lists are the data's "decks" (a
-// story's own list: "story_decks" "<story ID>", when there); a story start is kept as the data's "story_start" and logged.
+// story's own list: "story_decks" "<story ID>", when there); a story start is kept as the
+// data's "story_start" and logged.
 using System.Text.Json.Nodes;
 
 namespace Server

@@ -3,8 +3,7 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The story select's panel of the selected chapter's first-clear reward (its icon and count),
-/// shown while the chapter is not played yet; it slides in with the chapter list.
+/// The selected chapter's first-clear reward, shown until the chapter is played.
 /// </summary>
 public class AreaSelInfo : MonoBehaviour
 {

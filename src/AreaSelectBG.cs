@@ -3,9 +3,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// The story select's map: the section's map art under a root that zooms and moves onto the
-/// selected chapter and that the player drags while the chapter list is put away, its effect, and
-/// the first-clear timings of the selected chapter.
+/// The story select's map: its art under a root that moves onto the selected chapter or is dragged.
 /// </summary>
 [Serializable]
 public class AreaSelectBG
@@ -25,13 +23,10 @@ public class AreaSelectBG
     private StorySectionData _section;
     private bool _isLoading;
 
-    /// <summary>The chapter selected before a move starts.</summary>
     public int BeforeChapterId { get; private set; }
 
-    /// <summary>The selected chapter's first-clear timings; null if it has none.</summary>
     public StorySectionData.ChapterExtraData ChapterExtraData { get; private set; }
 
-    /// <summary>The timings of the move onto a newly opened chapter; null otherwise.</summary>
     public StorySectionData.ChapterExtraData TransitionChapterExtraData { get; private set; }
 
     public void Init(AreaSelectUI areaSelectUI)
@@ -54,7 +49,7 @@ public class AreaSelectBG
         return !_isLoading;
     }
 
-    /// <summary>The map art of the section (chapterId 0) or the one a chapter's first clear shows.</summary>
+    /// <summary>The section's map art (chapterId 0) or a chapter's.</summary>
     public void SetExtraTexture(int chapterId)
     {
         string name = chapterId == 0 ? _section.Id.ToString() : _section.Id + "_" + chapterId;
@@ -67,7 +62,6 @@ public class AreaSelectBG
         _bgEffect.SetActive(isActive);
     }
 
-    /// <summary>The map shows once the view is set up.</summary>
     public void SetupEnd()
     {
         _bgRoot.SetActive(true);
@@ -85,7 +79,6 @@ public class AreaSelectBG
         TransitionChapterExtraData = isFirstClear ? ChapterExtraData : null;
     }
 
-    /// <summary>Plays the map's clear effect.</summary>
     public IEnumerator SetClearEffect()
     {
         var effectMgr = GameMgr.GetIns().GetEffectMgr();
@@ -104,7 +97,6 @@ public class AreaSelectBG
         _dragView.enabled = isEnable;
     }
 
-    /// <summary>Keeps the dragged map in its bounds.</summary>
     public void UpdateBGDrag()
     {
         Vector3 position = _bgRoot.transform.localPosition;

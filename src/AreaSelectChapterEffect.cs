@@ -4,8 +4,7 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The selected chapter's own effect on the story select (its ChapterEffectPath): the chapters'
-/// effects load together; one plays at a time.
+/// The selected chapter's own effect on the map; one plays at a time.
 /// </summary>
 [Serializable]
 public class AreaSelectChapterEffect

@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The chapters' icons on the map, one a chapter at its map position, shown while the chapter is
-/// open, and the effect on the selected one (new or played).
+/// The chapters' icons on the map and the effect on the selected one.
 /// </summary>
 [Serializable]
 public class AreaSelectMapIcon

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The UI camera fitted to the screen's shape. SafeAreaRate is the part of the screen outside a
-/// notch (1: the whole screen).
+/// The UI camera; SafeAreaRate is the screen's part outside a notch (1: all).
 /// </summary>
 public class AspectCamera : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 /// <summary>
-/// A story battle's settings for a deck class (and, in a duplicate-class story, a character): what
-/// it overrides, 0 or "NONE" for nothing.
+/// A story battle's overrides for a deck class (and character); 0 or "NONE": none.
 /// </summary>
 public class BattleSettingData
 {

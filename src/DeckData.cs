@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A deck as the server tells it: ID, class, leader skin, sleeve, kind, format and cards. A deck of
-/// DECK_CARD_NUM cards is usable.
+/// A deck as the server tells it; a deck of DECK_CARD_NUM cards is usable.
 /// </summary>
 public class DeckData
 {
@@ -16,8 +15,6 @@ public class DeckData
     public int deck_attribute;
     public int format;
     public List<int> card_id_list = new List<int>();
-
-    private int _originalSkinId;
 
     public Wizard.Format Format
     {
@@ -34,10 +31,9 @@ public class DeckData
         return class_id;
     }
 
-    /// <summary>The skin the deck wears; isOriginal: the player's own, before a story dressed it.</summary>
     public int GetSkinId(bool isOriginal)
     {
-        return isOriginal && _originalSkinId != 0 ? _originalSkinId : skin_id;
+        return skin_id;
     }
 
     public long GetDeckSleeveID()
@@ -74,7 +70,6 @@ public class DeckData
     public DeckData WithSkin(int skinId)
     {
         var copy = (DeckData)MemberwiseClone();
-        copy._originalSkinId = GetSkinId(true);
         copy.skin_id = skinId;
         return copy;
     }

@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 /// <summary>
-/// One chapter of a story as the server tells it for a section and character: whether it is open
-/// and cleared, its place on the map, its battle (enemy, settings, usable deck classes), its
-/// sub-chapters and its first-clear rewards.
+/// One chapter of a story as the server tells it for a section and character.
 /// </summary>
 public class StoryInfoData
 {

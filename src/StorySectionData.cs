@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A story section of the master data: its name, whether the player picks the leader first,
-/// whether it is a limited-time story, and the timings of its chapters' first-clear moves.
+/// A story section of the master data.
 /// </summary>
 public class StorySectionData
 {

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The bar at the top of a view: its title and the back button, which changes to the view scene
-/// before it.
+/// The bar at the top of a view: its title and back button.
 /// </summary>
 public class TopBar : MonoBehaviour
 {

@@ -100,10 +100,8 @@ public class UIManager : MonoBehaviour
     private GameObject _inSceneLoading;
     private GameObject _notTouch;
 
-    /// <summary>The menu bar at the bottom, on the views that show it.</summary>
     public Footer _Footer;
 
-    /// <summary>Shows the loading screen over the view scene while it gets ready.</summary>
     public void createInSceneLoading(bool isFade, bool isTips, bool isNotTouch, int depth)
     {
         SetCover(ref _inSceneLoading, "InSceneLoading", true);
@@ -114,7 +112,6 @@ public class UIManager : MonoBehaviour
         SetCover(ref _inSceneLoading, "InSceneLoading", false);
     }
 
-    /// <summary>Covers the screen so that it takes no touch, until offNotTouch.</summary>
     public void OpenNotTouch()
     {
         SetCover(ref _notTouch, "NotTouch", true);
@@ -135,7 +132,7 @@ public class UIManager : MonoBehaviour
         cover.SetActive(isShow);
     }
 
-    /// <summary>The view scene is ready: the loading screen goes, the view fades in, then onFadeInEnd.</summary>
+    /// <summary>The view scene is ready: it fades in, then onFadeInEnd.</summary>
     public void OnReadyViewScene(bool isCloseInSceneLoading, Action onFadeInStart, Action onFadeInEnd)
     {
         if (isCloseInSceneLoading)
@@ -152,7 +149,6 @@ public class UIManager : MonoBehaviour
         onFadeInEnd.Call();
     }
 
-    /// <summary>Puts the top bar on a view: its title and a back button to backScene.</summary>
     public TopBar CreateTopBar(GameObject parent, string title, ViewScene backScene, bool isBackButtonHidden, ChangeViewSceneParam param)
     {
         TopBar topBar = Instantiate(Resources.Load<TopBar>("UI/TopBar"), parent.transform);
@@ -160,7 +156,7 @@ public class UIManager : MonoBehaviour
         return topBar;
     }
 
-    /// <summary>Opens a dialog over everything; the newest dialog is first to take a touch. No back key here to close it.</summary>
+    /// <summary>Opens a dialog; the newest takes touches first. No back key here closes it.</summary>
     public DialogBase CreateDialogClose(bool isBackKeyClose = true)
     {
         DialogBase dialog = Instantiate(Resources.Load<DialogBase>("UI/Dialog/DialogBase"), transform);
@@ -176,7 +172,6 @@ public class UIManager : MonoBehaviour
         return dialog;
     }
 
-    /// <summary>Offers to copy a recommended deck into the player's own decks before it is used.</summary>
     public DialogBase CreateRecommendCopyDialog(DeckData deck, Action onCopy, Action onCancel)
     {
         DialogBase dialog = CreateConfirmationDialog(string.Format(SystemText.Get("Deck_0001"), deck.deck_name), SystemText.Get("Deck_0002"));

@@ -1,8 +1,7 @@
 namespace Cute
 {
     /// <summary>
-    /// The app's release settings: IsBanshuOpen is the release that shows its publication licence
-    /// and hides the character art; this client is not that release.
+    /// The release settings; this client is not the licence-showing release.
     /// </summary>
     public static class Certification
     {

@@ -4,8 +4,7 @@ using UnityEngine;
 namespace Wizard
 {
     /// <summary>
-    /// A chapter's button in the story select's list: its header art and title, the clear label,
-    /// the maintenance mark, and the selection mark and size that follow the selected chapter.
+    /// A chapter's button in the story select's list.
     /// </summary>
     public class ChapterSelectButton : MonoBehaviour
     {
@@ -44,7 +43,6 @@ namespace Wizard
             get { return _tapEffectLocator; }
         }
 
-        /// <summary>The path of the chapter's header art.</summary>
         public static string GetHeaderPath(AreaSelectUI.ChapterData chapterData, bool isLoadPath)
         {
             return Cute.Toolbox.ResourcesManager.GetAssetTypePath(AreaSelectUI._selectSectionId + "_" + chapterData.ChapterID.ToString("00"),
@@ -60,7 +58,6 @@ namespace Wizard
             UpdateClearState(chapterData.ClearState);
         }
 
-        /// <summary>The clear label: cleared or already read; none before.</summary>
         public void UpdateClearState(AreaSelectUI.ChapterClearStatus clearStatus)
         {
             _clearLabel.text = SystemText.Get(clearStatus == AreaSelectUI.ChapterClearStatus.Cleared ? "Story_0080" : "Story_0081");
@@ -72,7 +69,6 @@ namespace Wizard
             _clear.SetActive(isVisible);
         }
 
-        /// <summary>The clear effect plays in place of the label until it ends.</summary>
         public void OnStartClearEffect()
         {
             SetClearVisible(false);
@@ -83,7 +79,6 @@ namespace Wizard
             SetClearVisible(true);
         }
 
-        /// <summary>The selected button (index is selectIndex) is marked and full size, the others smaller.</summary>
         public void UpdateSelectStatus(int selectIndex, int index, AreaSelectUI areaSelectUI, bool isInterpScale, UIScrollView scrollView)
         {
             _select.SetActive(selectIndex == index);

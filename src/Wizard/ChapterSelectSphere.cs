@@ -4,8 +4,7 @@ using UnityEngine;
 namespace Wizard
 {
     /// <summary>
-    /// The sphere beside the chapter list: a tap switches between the list and the map; its arrows
-    /// show where the list scrolls on to, blinking; it turns as the list is scrolled.
+    /// The sphere beside the chapter list: switches list and map, shows arrows, turns on scroll.
     /// </summary>
     public class ChapterSelectSphere : MonoBehaviour
     {

@@ -5,8 +5,7 @@ using UnityEngine;
 namespace Wizard
 {
     /// <summary>
-    /// What a 2D effect is made from: its name, the object it goes under, the asset group its
-    /// assets join (released with the group) and the call once its materials are set.
+    /// What a 2D effect is made from.
     /// </summary>
     public class Effect2dCreateParam
     {

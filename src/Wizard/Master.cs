@@ -6,8 +6,7 @@ using UnityEngine;
 namespace Wizard
 {
     /// <summary>
-    /// The master data read from src/Resources/Master: characters, the story AI settings, the AI
-    /// deck files (CSV, loaded into the AI library on demand) and the tutorial chapters.
+    /// The master data read from Resources/Master.
     /// </summary>
     public class Master
     {

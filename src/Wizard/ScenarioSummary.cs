@@ -3,8 +3,7 @@ using System.Collections.Generic;
 namespace Wizard
 {
     /// <summary>
-    /// The titles and summaries of a section's chapters and sub-chapters, by class
-    /// (Master/ScenarioSummary). Valid once loaded, until disposed.
+    /// The chapters' titles and summaries of a section (Master/ScenarioSummary).
     /// </summary>
     public class ScenarioSummary
     {

@@ -5,8 +5,7 @@ using UnityEngine;
 namespace Wizard
 {
     /// <summary>
-    /// The scenario view, which plays a story. Before it starts, the voices a story needs that the
-    /// game doesn't hold are listed for a temporary download; this client holds every voice it plays.
+    /// The scenario view. Every voice it plays ships with this client: none is downloaded.
     /// </summary>
     public class ScenarioUI : UIBase
     {

@@ -4,8 +4,7 @@ using UnityEngine;
 namespace Wizard
 {
     /// <summary>
-    /// The sub-chapter dialog's content: one button a sub-chapter (its art and title) and one for
-    /// all of them.
+    /// The sub-chapter dialog's content: a button a sub-chapter and one for all.
     /// </summary>
     public class StoryChapterSelectDialog : MonoBehaviour
     {

@@ -4,8 +4,7 @@ using LitJson;
 namespace Wizard
 {
     /// <summary>
-    /// Asks for the story info of a section and character (Data.StoryInfo) and the cards under
-    /// maintenance.
+    /// Asks for the story info of a section and character.
     /// </summary>
     public class StoryInfoTask : BaseTask
     {

@@ -4,8 +4,7 @@ using UnityEngine;
 namespace Wizard
 {
     /// <summary>
-    /// The summary dialog's content for a story whose class several leaders share: the summary and
-    /// one button a leader of its battle settings; the first is picked until another is tapped.
+    /// The summary dialog's content with a button a leader of the battle settings.
     /// </summary>
     public class StoryLeaderSelectSummaryDialog : MonoBehaviour
     {

@@ -4,8 +4,7 @@ using UnityEngine;
 namespace Wizard
 {
     /// <summary>
-    /// The content of a chapter's summary dialog: the summary, whether the battle can be skipped,
-    /// whether subtitles show and, for a quest, the classes its battle takes.
+    /// The content of a chapter's summary dialog.
     /// </summary>
     public class StorySummaryDialog : MonoBehaviour
     {

@@ -1,8 +1,7 @@
 namespace Wizard
 {
     /// <summary>
-    /// A tutorial chapter of the master data: its map background and place, and the tutorial step
-    /// that opens it.
+    /// A tutorial chapter of the master data.
     /// </summary>
     public class TutorialAreaSelect
     {

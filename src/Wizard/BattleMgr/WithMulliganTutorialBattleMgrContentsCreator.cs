@@ -1,8 +1,7 @@
 namespace Wizard.BattleMgr
 {
     /// <summary>
-    /// Makes the parts of a tutorial battle that begins with the mulligan; its recovery record
-    /// manager keeps (or, null, doesn't keep) the battle's record.
+    /// Makes the parts of a tutorial battle that begins with the mulligan.
     /// </summary>
     public class WithMulliganTutorialBattleMgrContentsCreator
     {

@@ -1,8 +1,7 @@
 namespace Wizard.Battle.Recovery
 {
     /// <summary>
-    /// The setup condition of a battle-recovery record: both sides and the story selection the
-    /// battle was started with.
+    /// The setup condition of a battle-recovery record.
     /// </summary>
     public class SetupConditionInfo
     {

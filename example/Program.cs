@@ -25,6 +25,8 @@ public static class Program
             UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Battle, null); } },
         { "network-ai", args => { GameMgr.GetIns().SetBattleMgr(new NetworkBattleMgr(new Wizard.BattleMgr.NetworkAIBattleMgrContentsCreator(new Wizard.Battle.Recovery.NullRecoveryRecordManager())));
             UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Battle, null); } },
+        { "story", args => { AreaSelectUI._selectSectionId = args.Length > 0 ? int.Parse(args[0]) : 1; AreaSelectUI._selectCharaId = args.Length > 1 ? int.Parse(args[1]) : 1;
+            UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.AreaSelect, null); } },
     };
 
     public static int Main(string[] argv)

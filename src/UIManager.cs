@@ -97,11 +97,91 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    /// <summary>Opens a dialog that its close button closes, and a tap on its background too when isCloseOnBgTap.</summary>
-    public DialogBase CreateDialogClose(bool isCloseOnBgTap)
+    private const float FADE_IN_TIME = 0.3f;
+
+    private GameObject _inSceneLoading;
+    private GameObject _notTouch;
+
+    public Footer _Footer;
+
+    public void createInSceneLoading(bool isFade, bool isTips, bool isNotTouch, int depth)
+    {
+        SetCover(ref _inSceneLoading, "InSceneLoading", true);
+    }
+
+    public void closeInSceneLoading(bool isFade)
+    {
+        SetCover(ref _inSceneLoading, "InSceneLoading", false);
+    }
+
+    public void OpenNotTouch()
+    {
+        SetCover(ref _notTouch, "NotTouch", true);
+    }
+
+    public void offNotTouch()
+    {
+        SetCover(ref _notTouch, "NotTouch", false);
+    }
+
+    private void SetCover(ref GameObject cover, string name, bool isShow)
+    {
+        if (cover == null)
+        {
+            cover = new GameObject(name);
+            cover.transform.SetParent(transform, false);
+        }
+        cover.SetActive(isShow);
+    }
+
+    /// <summary>The view scene is ready: it fades in, then onFadeInEnd.</summary>
+    public void OnReadyViewScene(bool isCloseInSceneLoading, Action onFadeInStart, Action onFadeInEnd)
+    {
+        if (isCloseInSceneLoading)
+        {
+            closeInSceneLoading(true);
+        }
+        onFadeInStart.Call();
+        StartCoroutine(FadeIn(onFadeInEnd));
+    }
+
+    private System.Collections.IEnumerator FadeIn(Action onFadeInEnd)
+    {
+        yield return new WaitForSeconds(FADE_IN_TIME);
+        onFadeInEnd.Call();
+    }
+
+    public TopBar CreateTopBar(GameObject parent, string title, ViewScene backScene, bool isBackButtonHidden, ChangeViewSceneParam param)
+    {
+        TopBar topBar = Instantiate(Resources.Load<TopBar>("UI/TopBar"), parent.transform);
+        topBar.Setup(title, backScene, isBackButtonHidden, param);
+        return topBar;
+    }
+
+    /// <summary>Opens a dialog that its close button closes, and a tap on its background too when
+    /// isCloseOnBgTap; the newest takes touches first.</summary>
+    public DialogBase CreateDialogClose(bool isCloseOnBgTap = true)
     {
         DialogBase dialog = Instantiate(Resources.Load<DialogBase>("UI/Dialog/DialogBase"), transform);
         dialog.transform.Find("Bg").GetComponent<UIButton>().isEnabled = isCloseOnBgTap;
+        dialog.transform.SetAsFirstSibling();
+        return dialog;
+    }
+
+    public DialogBase CreateConfirmationDialog(string text, string title)
+    {
+        DialogBase dialog = CreateDialogClose();
+        dialog.SetTitleLabel(title);
+        dialog.SetText(text, true);
+        return dialog;
+    }
+
+    public DialogBase CreateRecommendCopyDialog(DeckData deck, Action onCopy, Action onCancel)
+    {
+        DialogBase dialog = CreateConfirmationDialog(string.Format(SystemText.Get("Deck_0001"), deck.deck_name), SystemText.Get("Deck_0002"));
+        dialog.SetButtonLayout(DialogBase.ButtonLayout.BlueBtn_CancelBtn);
+        dialog.onPushButton1 = onCopy;
+        dialog.onPushButton2 = onCancel;
         return dialog;
     }
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Wizard;
 using Wizard.Battle.Phase;
+using Wizard.Battle.Player.ClassCharacter;
 using Wizard.Battle.Resource;
 using Wizard.Battle.UI;
 using Wizard.Battle.View.Vfx;
@@ -28,6 +29,12 @@ public abstract class BattleManagerBase
 
     /// <summary>The Battle view the battle runs in.</summary>
     public BattleUI UI { get; private set; }
+
+    /// <summary>True while a broken-off battle is replayed from its record: the leaders neither move nor change face.</summary>
+    public bool IsRecovery { get; protected set; }
+    public GameObject Battle3DContainer { get { return UI.Battle3DContainer; } }
+    public GameObject BtlUIContainer { get { return UI.BtlUIContainer; } }
+    public SBattleLoad SBattleLoad { get { return UI.GetComponent<SBattleLoad>(); } }
 
     protected BattleManagerBase(BattleMgrContentsCreator contentsCreator)
     {
@@ -60,6 +67,9 @@ public abstract class BattleManagerBase
         Prediction = new Prediction(this);
         BattlePlayer = new BattlePlayer(true, data.Player, UI.PlayerView, 1);
         BattleEnemy = new BattlePlayer(false, data.Enemy, UI.EnemyView, BattlePlayer.Cards.Count + 1);
+        GameMgr.GetIns().GetDataMgr().SetBattleCharacters(data.Player, data.Enemy);
+        BattlePlayer.ClassCharacter = CreateClassCharacter(true);
+        BattleEnemy.ClassCharacter = CreateClassCharacter(false);
         NetworkBattleSetupCardEvent setupCardEvent = ContentsCreator.CreateSetupCardEvent(this, RegisterActionManager, data);
         setupCardEvent.Setup();
         MainPhase = ContentsCreator.CreateMainPhase(this, new BattleLogManager(UI.LogWindow));
@@ -68,6 +78,31 @@ public abstract class BattleManagerBase
         Debug.Log("Battle: " + MainPhase.GetType().Name + ", " + _turnEndTimeController.GetType().Name + ", "
             + setupCardEvent.GetType().Name + " (card actions set up: " + RegisterActionManager.Count + ")");
         StartTurn();
+    }
+
+    /// <summary>Makes a side's leader (high-rank or normal by its skin), loads it and shows it.</summary>
+    private PlayerClassCharacter CreateClassCharacter(bool isPlayer)
+    {
+        var classCharacter = new PlayerClassCharacter(isPlayer);
+        VfxMgr.RegisterImmediateVfx(SequentialVfxPlayer.Create(classCharacter._class.CreateLoadResouceVfx(),
+            InstantVfx.Create(() => classCharacter._class.GameObject.SetActive(true))));
+        return classCharacter;
+    }
+
+    /// <summary>
+    /// An attack reaches the leaders: the attacking side's plays its attack out of its frame, back when
+    /// the motion has played; the attacked side's plays its damage and changes face. A high-rank
+    /// leader plays the evolve variants.
+    /// </summary>
+    public void PlayClassAttack(BattlePlayer attackingSide, BattlePlayer attackedSide)
+    {
+        PlayerClassCharacter attacking = attackingSide.ClassCharacter;
+        ClassCharacterBase attacked = attackedSide.ClassCharacter._class;
+        attacking.OutFrame();
+        attacking._class.PlayMotion(attacking._class is HighRankSpineClassCharacter ? ClassCharaPrm.MotionType.first_attack : ClassCharaPrm.MotionType.attack);
+        attacked.PlayMotion(attacked is HighRankSpineClassCharacter ? ClassCharaPrm.MotionType.first_damage : ClassCharaPrm.MotionType.damage);
+        attacked.ChangeFace(ClassCharaPrm.FaceType.skin_02);
+        VfxMgr.RegisterImmediateVfx(SequentialVfxPlayer.Create(WaitVfx.Create(attacking.GetCurrentClipTime()), InstantVfx.Create(attacking.IntoFrame)));
     }
 
     private void StartTurn()

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using LitJson;
+using Wizard.Battle.Player.ClassCharacter;
 using Wizard.Battle.View.Vfx;
 
 /// <summary>
@@ -54,4 +55,9 @@ public class BattlePlayer
         Cards.RemoveAll(card => card.IsOnField && card.IsUnit && card.Life <= 0);
         PlayerBattleView.Refresh(FieldCards);
     }
+
+    public BattlePlayerBattleView BattleView { get { return PlayerBattleView; } }
+
+    /// <summary>The side's leader.</summary>
+    public PlayerClassCharacter ClassCharacter { get; set; }
 }

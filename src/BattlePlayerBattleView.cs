@@ -16,6 +16,9 @@ public class BattlePlayerBattleView : MonoBehaviour
     /// <summary>True while one of this side's followers is chosen to attack.</summary>
     public bool IsSelecting { get; set; }
 
+    /// <summary>The side's EP panel; the player's leader carries it.</summary>
+    public GameObject EpPanel;
+
     public void ShowPpTotal(int total)
     {
         _ppLabel.text = total.ToString();

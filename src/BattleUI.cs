@@ -1,3 +1,4 @@
+using UnityEngine;
 using Wizard.Battle.UI;
 
 /// <summary>
@@ -10,6 +11,8 @@ public class BattleUI : UIBase
     public TurnEndButtonUI TurnEndButton;
     public BattleLogButton LogButton;
     public BattleLogWindow LogWindow;
+    public GameObject Battle3DContainer;
+    public GameObject BtlUIContainer;
 
     protected override void onOpen()
     {

@@ -25,4 +25,18 @@ public class EffectMgr
         effect.AddComponent<ParticleSystem>().Play();
         Object.Destroy(effect, EFFECT_DURATION);
     }
+
+    /// <summary>Sets the particle shaders of the object's effects for the UI; no shader is drawn here, so only onFinish runs.</summary>
+    public void SetUIParticleShader(GameObject obj, System.Action onFinish, bool isUi, bool isMask)
+    {
+        if (onFinish != null)
+        {
+            onFinish();
+        }
+    }
+
+    /// <summary>Sets the particle shaders of the object's effects; no shader is drawn here.</summary>
+    public void SetParticleShader(GameObject obj)
+    {
+    }
 }

@@ -52,4 +52,11 @@ public class GameMgr : MonoBehaviour
     {
         return _battleMgr;
     }
+
+    private readonly PrefabMgr _prefabMgr = new PrefabMgr();
+
+    public PrefabMgr GetPrefabMgr()
+    {
+        return _prefabMgr;
+    }
 }

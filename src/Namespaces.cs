@@ -10,3 +10,4 @@ namespace Wizard.Battle.Player { }
 namespace Wizard.Battle.State { }
 namespace Wizard.Extension { }
 namespace Wizard.Script { }
+namespace Wizard.Battle.View.Message { }

@@ -117,4 +117,11 @@ public class UIManager : MonoBehaviour
             }
         }
     }
+
+    /// <summary>The UI camera, under the UI root.</summary>
+    public Camera getCamera()
+    {
+        Camera camera = GetComponentInChildren<Camera>();
+        return camera != null ? camera : NGUITools.AddChild(gameObject).AddComponent<Camera>();
+    }
 }

@@ -17,11 +17,11 @@ public class BattleTests : IDisposable
     private static readonly Action<string> s_sink = Debug.Sink;
 
     private const string Data = @"{ ""battle/start"": { ""turn_time"": 20,
-      ""player"": { ""pp"": 3, ""cards"": [
+      ""player"": { ""pp"": 3, ""chara_id"": 1, ""skin_id"": 100, ""cards"": [
         { ""name"": ""Goblin"", ""type"": ""unit"", ""cost"": 1, ""atk"": 1, ""life"": 2, ""place"": ""field"" },
         { ""name"": ""Knight"", ""type"": ""unit"", ""cost"": 2, ""atk"": 2, ""life"": 2, ""place"": ""field"", ""skill"": ""banish"" },
         { ""name"": ""Archer"", ""type"": ""unit"", ""cost"": 2, ""atk"": 3, ""life"": 1, ""place"": ""field"", ""skill"": ""random"" } ] },
-      ""enemy"": { ""pp"": 4, ""cards"": [
+      ""enemy"": { ""pp"": 4, ""chara_id"": 2, ""skin_id"": 100, ""cards"": [
         { ""name"": ""Slime"", ""type"": ""unit"", ""cost"": 1, ""atk"": 1, ""life"": 1, ""place"": ""field"" },
         { ""name"": ""Orc"", ""type"": ""unit"", ""cost"": 3, ""atk"": 2, ""life"": 4, ""place"": ""field"" },
         { ""name"": ""Wolf"", ""type"": ""unit"", ""cost"": 2, ""atk"": 2, ""life"": 1, ""place"": ""field"", ""summoned"": true, ""tribe"": [""Beast""] },

@@ -18,5 +18,7 @@ namespace Wizard
                 return _systemText;
             }
         }
+
+        public static readonly Master Master = new Master();
     }
 }

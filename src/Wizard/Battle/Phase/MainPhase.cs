@@ -100,6 +100,7 @@ namespace Wizard.Battle.Phase
                 attacker.Life -= target.Atk;
                 result = attacker.Atk + " damage" + (target.Life <= 0 ? ", destroyed" : "");
             }
+            _battleManager.PlayClassAttack(_battleManager.GetOpponent(target), opponent);
             _logManager.AddLog(attacker.BaseParameter.CardName + " attacks " + target.BaseParameter.CardName, result);
             _battlePlayer.Refresh();
             _battleEnemy.Refresh();

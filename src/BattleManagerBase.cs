@@ -30,12 +30,6 @@ public abstract class BattleManagerBase
     /// <summary>The Battle view the battle runs in.</summary>
     public BattleUI UI { get; private set; }
 
-    /// <summary>True while a broken-off battle is replayed from its record: the leaders neither move nor change face.</summary>
-    public bool IsRecovery { get; protected set; }
-    public GameObject Battle3DContainer { get { return UI.Battle3DContainer; } }
-    public GameObject BtlUIContainer { get { return UI.BtlUIContainer; } }
-    public SBattleLoad SBattleLoad { get { return UI.GetComponent<SBattleLoad>(); } }
-
     protected BattleManagerBase(BattleMgrContentsCreator contentsCreator)
     {
         ContentsCreator = contentsCreator;
@@ -80,31 +74,6 @@ public abstract class BattleManagerBase
         StartTurn();
     }
 
-    /// <summary>Makes a side's leader (high-rank or normal by its skin), loads it and shows it.</summary>
-    private PlayerClassCharacter CreateClassCharacter(bool isPlayer)
-    {
-        var classCharacter = new PlayerClassCharacter(isPlayer);
-        VfxMgr.RegisterImmediateVfx(SequentialVfxPlayer.Create(classCharacter._class.CreateLoadResouceVfx(),
-            InstantVfx.Create(() => classCharacter._class.GameObject.SetActive(true))));
-        return classCharacter;
-    }
-
-    /// <summary>
-    /// An attack reaches the leaders: the attacking side's plays its attack out of its frame, back when
-    /// the motion has played; the attacked side's plays its damage and changes face. A high-rank
-    /// leader plays the evolve variants.
-    /// </summary>
-    public void PlayClassAttack(BattlePlayer attackingSide, BattlePlayer attackedSide)
-    {
-        PlayerClassCharacter attacking = attackingSide.ClassCharacter;
-        ClassCharacterBase attacked = attackedSide.ClassCharacter._class;
-        attacking.OutFrame();
-        attacking._class.PlayMotion(attacking._class is HighRankSpineClassCharacter ? ClassCharaPrm.MotionType.first_attack : ClassCharaPrm.MotionType.attack);
-        attacked.PlayMotion(attacked is HighRankSpineClassCharacter ? ClassCharaPrm.MotionType.first_damage : ClassCharaPrm.MotionType.damage);
-        attacked.ChangeFace(ClassCharaPrm.FaceType.skin_02);
-        VfxMgr.RegisterImmediateVfx(SequentialVfxPlayer.Create(WaitVfx.Create(attacking.GetCurrentClipTime()), InstantVfx.Create(attacking.IntoFrame)));
-    }
-
     private void StartTurn()
     {
         BattlePlayer.Cards.ForEach(card => card.CanAttack = true);
@@ -131,5 +100,36 @@ public abstract class BattleManagerBase
         }
         VfxMgr.Update();
         _turnEndTimeController.Update();
+    }
+
+    /// <summary>True while a broken-off battle is replayed from its record: the leaders neither move nor change face.</summary>
+    public bool IsRecovery { get; protected set; }
+    public GameObject Battle3DContainer { get { return UI.Battle3DContainer; } }
+    public GameObject BtlUIContainer { get { return UI.BtlUIContainer; } }
+    public SBattleLoad SBattleLoad { get { return UI.GetComponent<SBattleLoad>(); } }
+
+    /// <summary>Makes a side's leader (high-rank or normal by its skin), loads it and shows it.</summary>
+    private PlayerClassCharacter CreateClassCharacter(bool isPlayer)
+    {
+        var classCharacter = new PlayerClassCharacter(isPlayer);
+        VfxMgr.RegisterImmediateVfx(SequentialVfxPlayer.Create(classCharacter._class.CreateLoadResouceVfx(),
+            InstantVfx.Create(() => classCharacter._class.GameObject.SetActive(true))));
+        return classCharacter;
+    }
+
+    /// <summary>
+    /// An attack reaches the leaders: the attacking side's plays its attack out of its frame, back when
+    /// the motion has played; the attacked side's plays its damage and changes face. A high-rank
+    /// leader plays the evolve variants.
+    /// </summary>
+    public void PlayClassAttack(BattlePlayer attackingSide, BattlePlayer attackedSide)
+    {
+        PlayerClassCharacter attacking = attackingSide.ClassCharacter;
+        ClassCharacterBase attacked = attackedSide.ClassCharacter._class;
+        attacking.OutFrame();
+        attacking._class.PlayMotion(attacking._class is HighRankSpineClassCharacter ? ClassCharaPrm.MotionType.first_attack : ClassCharaPrm.MotionType.attack);
+        attacked.PlayMotion(attacked is HighRankSpineClassCharacter ? ClassCharaPrm.MotionType.first_damage : ClassCharaPrm.MotionType.damage);
+        attacked.ChangeFace(ClassCharaPrm.FaceType.skin_02);
+        VfxMgr.RegisterImmediateVfx(SequentialVfxPlayer.Create(WaitVfx.Create(attacking.GetCurrentClipTime()), InstantVfx.Create(attacking.IntoFrame)));
     }
 }

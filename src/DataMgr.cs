@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using LitJson;
 
 /// <summary>
 /// What the game keeps between its scenes: the kind of battle and its settings.
@@ -121,5 +122,42 @@ public class DataMgr
     public bool IsMaintenanceCard(int cardId)
     {
         return m_MaintenanceCardIds.Contains(cardId);
+    }
+
+    private int _playerSkinId;
+    private int _enemySkinId;
+
+    /// <summary>Takes each side's class character and skin from the battle data ("chara_id", "skin_id").</summary>
+    public void SetBattleCharacters(JsonData player, JsonData enemy)
+    {
+        m_PlayerCharaId = (int)player["chara_id"];
+        _playerSkinId = (int)player["skin_id"];
+        m_EnemyCharaId = (int)enemy["chara_id"];
+        _enemySkinId = (int)enemy["skin_id"];
+    }
+
+    public int GetPlayerSkinId()
+    {
+        return _playerSkinId;
+    }
+
+    public int GetEnemyCharaId()
+    {
+        return m_EnemyCharaId;
+    }
+
+    public int GetEnemySkinId()
+    {
+        return _enemySkinId;
+    }
+
+    public bool IsHighRankSkinPlayer()
+    {
+        return Wizard.Data.Master.HighRankSkinList.Contains(_playerSkinId);
+    }
+
+    public bool IsHighRankSkinEnemy()
+    {
+        return Wizard.Data.Master.HighRankSkinList.Contains(_enemySkinId);
     }
 }

@@ -1,7 +1,8 @@
 namespace Wizard
 {
     /// <summary>
-    /// A leader of the master data: character, class, skin and name.
+    /// A leader of the master data: character, class, skin and name, its class root view (under the class mesh
+    /// folder) and class colour.
     /// </summary>
     public class ClassCharacterMasterData
     {
@@ -9,5 +10,7 @@ namespace Wizard
         public int class_id;
         public int skin_id;
         public string name;
+        public string path;
+        public int ClassColorId;
     }
 }

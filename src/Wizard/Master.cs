@@ -62,5 +62,11 @@ namespace Wizard
             }
             onLoaded.Call();
         }
+
+        /// <summary>The effects of each high-rank skin's evolve motions, by "class_" + skin id.</summary>
+        public Dictionary<string, List<HighRankEffectInfo>> HighRankEffect = Load<Dictionary<string, List<HighRankEffectInfo>>>("HighRankEffect");
+
+        /// <summary>The skins whose leader is drawn on two layers.</summary>
+        public List<int> HighRankSkinList = Load<List<int>>("HighRankSkin");
     }
 }

@@ -13,11 +13,6 @@ namespace UnityEngine
             Sink("[log] " + message);
         }
 
-        public static void LogFormat(string format, params object[] args)
-        {
-            Log(string.Format(format, args));
-        }
-
         public static void LogWarning(object message)
         {
             Sink("[warning] " + message);
@@ -26,11 +21,6 @@ namespace UnityEngine
         public static void LogError(object message)
         {
             Sink("[error] " + message);
-        }
-
-        public static void LogErrorFormat(string format, params object[] args)
-        {
-            LogError(string.Format(format, args));
         }
 
         public static void LogException(Exception exception)

@@ -265,8 +265,6 @@ namespace UnityEngine
                     DestroyNow(pending.Key);
                 }
             }
-            Input.s_buttonDown = false;
-            Input.s_buttonUp = false;
             Input.mouseScrollDelta = Vector2.zero;
         }
 
@@ -278,15 +276,6 @@ namespace UnityEngine
             {
                 Frame();
             }
-        }
-
-        /// <summary>Presses or releases the pointer, as a finger or mouse does.</summary>
-        public static void SetPointer(bool down, Vector3 position)
-        {
-            Input.s_buttonDown = down && !Input.s_button;
-            Input.s_buttonUp = !down && Input.s_button;
-            Input.s_button = down;
-            Input.mousePosition = position;
         }
 
         /// <summary>Turns the scroll wheel for the next frame.</summary>

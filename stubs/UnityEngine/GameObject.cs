@@ -64,8 +64,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isStatic { get; set; }
-
         public void SetActive(bool value)
         {
             if (m_activeSelf == value)

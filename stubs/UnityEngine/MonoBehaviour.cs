@@ -66,9 +66,5 @@ namespace UnityEngine
             Engine.Invoke(this, methodName, null);
         }
 
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 }

@@ -20,11 +20,6 @@ namespace UnityEngine
             set { m_name = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return m_id;
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().Name + ")";
@@ -140,18 +135,6 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object obj)
         {
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (GameObject root in Engine.Roots())
-            {
-                foreach (T found in root.GetComponentsInChildren<T>(false))
-                {
-                    return found;
-                }
-            }
-            return null;
         }
 
         internal virtual void OnDestroyed()

@@ -62,19 +62,5 @@ namespace UnityEngine
             return result;
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            T one = Load<T>(path);
-            return one == null ? new T[0] : new[] { one };
-        }
-
-        public static void UnloadAsset(Object asset)
-        {
-        }
-
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            return new AsyncOperation { isDone = true };
-        }
     }
 }

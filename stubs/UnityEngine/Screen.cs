@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
-        public static float dpi { get { return 96f; } }
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {

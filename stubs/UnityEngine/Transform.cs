@@ -123,19 +123,9 @@ namespace UnityEngine
             return new Vector3(Div(p.x, localScale.x), Div(p.y, localScale.y), Div(p.z, localScale.z));
         }
 
-        public void Translate(Vector3 translation)
-        {
-            localPosition += translation;
-        }
-
         public Transform GetChild(int index)
         {
             return m_children[index];
-        }
-
-        public int GetSiblingIndex()
-        {
-            return m_parent == null ? 0 : m_parent.m_children.IndexOf(this);
         }
 
         public void SetSiblingIndex(int index)
@@ -147,26 +137,9 @@ namespace UnityEngine
             }
         }
 
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
-        }
-
         public void SetAsFirstSibling()
         {
             SetSiblingIndex(0);
-        }
-
-        public bool IsChildOf(Transform other)
-        {
-            for (Transform t = this; t != null; t = t.m_parent)
-            {
-                if (t == other)
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         /// <summary>Finds a child by name, or by a path of names separated by '/'.</summary>
@@ -191,11 +164,6 @@ namespace UnityEngine
                 current = next;
             }
             return current;
-        }
-
-        public Transform FindChild(string path)
-        {
-            return Find(path);
         }
 
         public IEnumerator GetEnumerator()

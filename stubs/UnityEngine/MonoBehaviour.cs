@@ -20,13 +20,6 @@ namespace UnityEngine
             return coroutine;
         }
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine((IEnumerator)GetType().GetMethod(methodName,
-                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public |
-                System.Reflection.BindingFlags.NonPublic).Invoke(this, null));
-        }
-
         public void StopCoroutine(Coroutine routine)
         {
             if (routine != null)

@@ -69,11 +69,6 @@ namespace UnityEngine
             return new Quaternion(-q.x, -q.y, -q.z, q.w);
         }
 
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
-        {
-            return Slerp(a, b, t);
-        }
-
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
         {
             t = Mathf.Clamp01(t);

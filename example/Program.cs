@@ -27,6 +27,10 @@ public static class Program
             UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Battle, null); } },
         { "story", args => { AreaSelectUI._selectSectionId = args.Length > 0 ? int.Parse(args[0]) : 1; AreaSelectUI._selectCharaId = args.Length > 1 ? int.Parse(args[1]) : 1;
             UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.AreaSelect, null); } },
+        { "tutorial", args => { AreaSelectUI.AREASELECT_MODE = AreaSelectUI.AreaSelectMode.Tutorial; AreaSelectUI._selectSectionId = AreaSelectUI.TUTORIAL_SECTION_ID;
+            UIManager.GetInstance().StartCoroutine(Cute.Toolbox.NetworkManager.Connect(new Wizard.LoadTask(), r => UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.AreaSelect, null))); } },
+        { "tutorial-replay", args => { AreaSelectUI.AREASELECT_MODE = AreaSelectUI.AreaSelectMode.TutorialReplay; AreaSelectUI._selectSectionId = AreaSelectUI.TUTORIAL_SECTION_ID;
+            UIManager.GetInstance().StartCoroutine(Cute.Toolbox.NetworkManager.Connect(new Wizard.LoadTask(), r => UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.AreaSelect, null))); } },
     };
 
     public static int Main(string[] argv)

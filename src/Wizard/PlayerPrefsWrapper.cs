@@ -1,9 +1,7 @@
-using System.Collections.Generic;
-
 namespace Wizard
 {
     /// <summary>
-    /// The player's saved settings by key, numbers and switches.
+    /// The player's saved settings by key, numbers and switches, kept by the engine from run to run.
     /// </summary>
     public static class PlayerPrefsWrapper
     {
@@ -14,18 +12,15 @@ namespace Wizard
         public const string IS_SKIP_CLEARED_STORY_BATTLE = "IS_SKIP_CLEARED_STORY_BATTLE";
         public const string MOVIE_SUBTITLES = "MOVIE_SUBTITLES";
 
-        private static readonly Dictionary<string, int> Values = new Dictionary<string, int>();
-
         /// <summary>The saved number; 0 if none.</summary>
         public static int GetValue(string key)
         {
-            int value;
-            return Values.TryGetValue(key, out value) ? value : 0;
+            return UnityEngine.PlayerPrefs.GetInt(key);
         }
 
         public static void SetValue(string key, int value)
         {
-            Values[key] = value;
+            UnityEngine.PlayerPrefs.SetInt(key, value);
         }
 
         public static bool GetBool(string key)

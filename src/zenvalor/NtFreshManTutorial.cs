@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace zenvalor
 {
     /// <summary>
@@ -14,8 +12,6 @@ namespace zenvalor
 
         private static NtFreshManTutorial _instance;
 
-        private readonly Dictionary<FreshManType, bool> _isFreshMan = new Dictionary<FreshManType, bool>();
-
         public static NtFreshManTutorial GetInstance()
         {
             return _instance ?? (_instance = new NtFreshManTutorial());
@@ -24,13 +20,12 @@ namespace zenvalor
         /// <summary>True until the player put the hint away.</summary>
         public bool IsFreshMan(FreshManType type)
         {
-            bool isFreshMan;
-            return !_isFreshMan.TryGetValue(type, out isFreshMan) || isFreshMan;
+            return !Wizard.PlayerPrefsWrapper.GetBool("NOT_FRESHMAN_" + type);
         }
 
         public void ToggleFreshman(FreshManType type, bool isFreshMan)
         {
-            _isFreshMan[type] = isFreshMan;
+            Wizard.PlayerPrefsWrapper.SetBool("NOT_FRESHMAN_" + type, !isFreshMan);
         }
     }
 }

@@ -1,24 +1,14 @@
+using LitJson;
+
 namespace Wizard.Battle.Recovery
 {
     /// <summary>
-    /// The setup condition of a battle-recovery record.
+    /// The setup condition of a battle-recovery record: the shared fields and the story scenario.
     /// </summary>
-    public class SetupConditionInfo
+    public class SetupConditionInfo : BattleConditionInfo
     {
-        public class SideInfo
+        public SetupConditionInfo(JsonData jsonData) : base(jsonData, true)
         {
-            public string EmoteId = "";
-            public int ClassId;
         }
-
-        public SideInfo PlayerInfo = new SideInfo();
-        public SideInfo EnemyInfo = new SideInfo();
-        public int ScenarioCurrentChapterNumber;
-        public int ScenarioNextChapterNumber;
-        public int ScenarioNumberOfUnlockedChapters;
-        public int ScenarioDeckClassId;
-        public int ScenarioDeckNo;
-        public bool ScenarioDeckIsPreBuild;
-        public bool ScenarioDeckIsTrial;
     }
 }

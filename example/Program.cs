@@ -33,9 +33,8 @@ public static class Program
             UIManager.GetInstance().StartCoroutine(Cute.Toolbox.NetworkManager.Connect(new Wizard.LoadTask(), r => UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.AreaSelect, null))); } },
         { "recover", args => { var record = LitJson.JsonMapper.ToObject(System.IO.File.ReadAllText(args[0])); var result = new Wizard.Battle.Recovery.ResultConditionInfo(record["result_condition"]);
             AreaSelectUI.SetRecoveryData(new Wizard.Battle.Recovery.SetupConditionInfo(record["setup_condition"])); AreaSelectUI._selectCharaId = args.Length > 1 ? int.Parse(args[1]) : 1;
-            Debug.Log("recovered: section " + AreaSelectUI._selectSectionId + ", chapter " + AreaSelectUI._selectChapter + ", deck " + AreaSelectUI._selectStoryDeckId + ", enemy class " + AreaSelectUI._selectStoryEnemyClassId + ", emotions " + AreaSelectUI._selectStoryEmotionType + "/" + AreaSelectUI._selectStoryEnemyEmotionType
-                + "; result condition: classes " + result.PlayerInfo.ClassId + "/" + result.EnemyInfo.ClassId + ", emotes " + result.PlayerInfo.EmoteId + "/" + result.EnemyInfo.EmoteId);
-            UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.AreaSelect, null); } },
+            Debug.Log("recovered: section " + AreaSelectUI._selectSectionId + " chapter " + AreaSelectUI._selectChapter + " deck " + AreaSelectUI._selectStoryDeckId + " enemy class " + AreaSelectUI._selectStoryEnemyClassId + " emotions " + AreaSelectUI._selectStoryEmotionType + "/" + AreaSelectUI._selectStoryEnemyEmotionType
+                + "; result condition: classes " + result.PlayerInfo.ClassId + "/" + result.EnemyInfo.ClassId + " emotes " + result.PlayerInfo.EmoteId + "/" + result.EnemyInfo.EmoteId); UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.AreaSelect, null); } },
     };
 
     public static int Main(string[] argv)

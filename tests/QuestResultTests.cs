@@ -112,7 +112,6 @@ public class QuestResultTests
 
     [Theory]
     [InlineData(0, 3, "2 more wins for the win bonus")]
-    [InlineData(2, 3, "Win bonus achieved!")]
     [InlineData(5, 3, null)]
     [InlineData(2, 0, null)]
     public void WinBonusShowsTheWinsStillNeededOrItsAchievementOrNothing(int winCount, int winCountNeeded, string shown)

@@ -1,12 +1,9 @@
 /// <summary>
-/// Picks the scene after a story; it remembers whether a prebuilt deck was used along the way.
+/// Picks the scene after a story; no scene here depends on the decks used, so it keeps no history of them.
 /// </summary>
 public static class StoryNextSceneSelector
 {
-    public static bool HasUsedPreBuildDeck { get; private set; }
-
     public static void ResetHistoryOfUsingPreBuildDeck()
     {
-        HasUsedPreBuildDeck = false;
     }
 }

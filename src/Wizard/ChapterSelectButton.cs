@@ -28,9 +28,6 @@ namespace Wizard
         [SerializeField]
         private GameObject _tapEffectLocator;
 
-        private bool _isScrollEnable;
-        private bool _isMarqueeEnable;
-
         public Action OnClick;
 
         public Transform ClearLabelTransform
@@ -86,16 +83,14 @@ namespace Wizard
             transform.localScale = isInterpScale ? Vector3.Lerp(transform.localScale, scale, SCALE_INTERP_RATE) : scale;
         }
 
-        /// <summary>Whether dragging the button scrolls the list.</summary>
+        /// <summary>Whether dragging the button scrolls the list; no drag starts on a button here.</summary>
         public void SetScrollEnable(bool isEnable)
         {
-            _isScrollEnable = isEnable;
         }
 
-        /// <summary>Whether a title too long for the button scrolls along it.</summary>
+        /// <summary>Whether a title too long for the button scrolls along it; a title here shows whole.</summary>
         public void SetMarqueeEnable(bool isEnable)
         {
-            _isMarqueeEnable = isEnable;
         }
 
         private void OnClickButton()

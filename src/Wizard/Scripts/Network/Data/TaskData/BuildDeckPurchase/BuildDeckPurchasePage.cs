@@ -1,15 +1,12 @@
 namespace Wizard.Scripts.Network.Data.TaskData.BuildDeckPurchase
 {
     /// <summary>
-    /// The build-deck shop page; a product set here is offered for confirmation when the page opens.
+    /// The build-deck shop page; this client ships no view of it, so no product is offered for confirmation.
     /// </summary>
     public class BuildDeckPurchasePage : UIBase
     {
-        public static int ConfirmProductId { get; private set; }
-
         public static void BuildDeckConfirmDialogShow(int productId)
         {
-            ConfirmProductId = productId;
         }
     }
 }

@@ -12,8 +12,6 @@ namespace Wizard
         /// <summary>Whether the story plays its voices.</summary>
         public static bool IsPlayVoice;
 
-        private static long _temporaryVoiceDownloadSize;
-
         /// <summary>The base name of a story's scenario files.</summary>
         public static string GetScenarioFileBaseName(int sectionId, int classId, int chapterId, int subChapterId, AreaSelectUI.StoryType storyType)
         {
@@ -22,19 +20,18 @@ namespace Wizard
 
         public static IEnumerator CreateTemporaryVoiceDownloadList(Action onCreated)
         {
-            _temporaryVoiceDownloadSize = 0;
             yield return null;
             onCreated.Call();
         }
 
         public static bool IsNeedTemporaryVoiceDownload()
         {
-            return _temporaryVoiceDownloadSize > 0;
+            return false;
         }
 
         public static string GetTemporaryVoiceDownloadSizeText()
         {
-            return (_temporaryVoiceDownloadSize / 1048576f).ToString("0.0") + "MB";
+            return "0.0MB";
         }
 
         /// <summary>Puts a text part in the dialog and sizes it.</summary>

@@ -21,7 +21,6 @@ public class AreaSelectBG
     private UIScrollView _dragView;
 
     private StorySectionData _section;
-    private bool _isLoading;
 
     public int BeforeChapterId { get; private set; }
 
@@ -38,15 +37,14 @@ public class AreaSelectBG
 
     public void LoadBG(StorySectionData section)
     {
-        _isLoading = true;
         _section = section;
         SetExtraTexture(0);
-        _isLoading = false;
     }
 
+    /// <summary>The map art loads at once, in LoadBG.</summary>
     public bool GetLoadEnd()
     {
-        return !_isLoading;
+        return true;
     }
 
     /// <summary>The section's map art (chapterId 0) or a chapter's.</summary>

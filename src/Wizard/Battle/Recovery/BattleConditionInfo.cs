@@ -14,8 +14,8 @@ namespace Wizard.Battle.Recovery
             public int ClassId;
         }
 
-        public SideInfo PlayerInfo = new SideInfo();
-        public SideInfo EnemyInfo = new SideInfo();
+        public SideInfo PlayerInfo;
+        public SideInfo EnemyInfo;
         public int ScenarioCurrentChapterNumber;
         public int ScenarioNextChapterNumber;
         public int ScenarioNumberOfUnlockedChapters;

@@ -87,7 +87,7 @@ namespace UnityEngine
             {
                 return default(AnimatorStateInfo);
             }
-            return new AnimatorStateInfo(state.name, state.length, state.length > 0f ? m_time / state.length : 0f);
+            return new AnimatorStateInfo(state.name, state.length);
         }
 
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
@@ -99,7 +99,7 @@ namespace UnityEngine
             }
             if (!m_clips.TryGetValue(state, out AnimationClip clip))
             {
-                clip = new AnimationClip { name = state.name, length = state.length, frameRate = state.frameRate };
+                clip = new AnimationClip { name = state.name, frameRate = state.frameRate };
                 m_clips[state] = clip;
             }
             return new[] { new AnimatorClipInfo(clip) };

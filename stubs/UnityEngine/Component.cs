@@ -30,12 +30,6 @@ namespace UnityEngine
             get { return m_gameObject.transform; }
         }
 
-        public string tag
-        {
-            get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
-        }
-
         public T GetComponent<T>()
         {
             return m_gameObject.GetComponent<T>();
@@ -56,11 +50,6 @@ namespace UnityEngine
             return m_gameObject.GetComponentInChildren<T>(false);
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return m_gameObject.GetComponentInChildren<T>(includeInactive);
-        }
-
         public T[] GetComponentsInChildren<T>()
         {
             return m_gameObject.GetComponentsInChildren<T>(false);
@@ -71,29 +60,9 @@ namespace UnityEngine
             return m_gameObject.GetComponentsInChildren<T>(includeInactive);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            return m_gameObject.GetComponentInParent<T>();
-        }
-
-        public bool CompareTag(string value)
-        {
-            return m_gameObject.CompareTag(value);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            m_gameObject.SendMessage(methodName);
-        }
-
         public void SendMessage(string methodName, object value)
         {
             m_gameObject.SendMessage(methodName, value);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            m_gameObject.SendMessage(methodName, value, options);
         }
 
         /// <summary>What the text screen shows of this component, or null for nothing.</summary>

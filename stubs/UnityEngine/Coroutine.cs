@@ -8,7 +8,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour m_owner;
-        internal readonly IEnumerator m_root;
         private readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         private object m_waitingOn;
         private float m_waitUntil;
@@ -18,7 +17,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_owner = owner;
-            m_root = routine;
             m_stack.Push(routine);
         }
 

@@ -27,13 +27,5 @@ namespace UnityEngine
         {
             Sink("[exception] " + exception);
         }
-
-        public static void Assert(bool condition)
-        {
-            if (!condition)
-            {
-                LogError("Assertion failed");
-            }
-        }
     }
 }

@@ -79,11 +79,6 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string value)
-        {
-            return tag == value;
-        }
-
         private void Attach(Component component)
         {
             component.m_gameObject = this;
@@ -130,19 +125,9 @@ namespace UnityEngine
             return m_components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.m_destroyed);
         }
 
-        public Component GetComponent(string type)
-        {
-            return m_components.FirstOrDefault(c => c.GetType().Name == type && !c.m_destroyed);
-        }
-
         public T[] GetComponents<T>()
         {
             return m_components.Where(c => !c.m_destroyed).OfType<T>().ToArray();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return GetComponentInChildren<T>(false);
         }
 
         public T GetComponentInChildren<T>(bool includeInactive)
@@ -175,32 +160,9 @@ namespace UnityEngine
             }
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T found = t.gameObject.GetComponent<T>();
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return default(T);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
         public void SendMessage(string methodName, object value)
         {
             SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
         }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)

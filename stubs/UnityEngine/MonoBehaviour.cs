@@ -29,17 +29,6 @@ namespace UnityEngine
             }
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in m_coroutines.ToArray())
-            {
-                if (c.m_root == routine)
-                {
-                    StopCoroutine(c);
-                }
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in m_coroutines.ToArray())
@@ -47,17 +36,5 @@ namespace UnityEngine
                 StopCoroutine(c);
             }
         }
-
-        public void Invoke(string methodName, float time)
-        {
-            StartCoroutine(InvokeLater(methodName, time));
-        }
-
-        private IEnumerator InvokeLater(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Engine.Invoke(this, methodName, null);
-        }
-
     }
 }

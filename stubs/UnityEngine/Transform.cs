@@ -29,11 +29,6 @@ namespace UnityEngine
             get { return m_children.Count; }
         }
 
-        public void SetParent(Transform newParent)
-        {
-            SetParent(newParent, true);
-        }
-
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             if (newParent == m_parent)

@@ -5,26 +5,23 @@ using System;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest : IDisposable
+    public class UnityWebRequest
     {
         private readonly string m_body;
 
         public string url { get; private set; }
-        public string method { get; private set; }
         public string error { get; private set; }
-        public long responseCode { get; private set; }
         public DownloadHandler downloadHandler { get; private set; } = new DownloadHandler();
 
-        private UnityWebRequest(string url, string method, string body)
+        private UnityWebRequest(string url, string body)
         {
             this.url = url;
-            this.method = method;
             m_body = body;
         }
 
         public static UnityWebRequest Post(string url, string postData)
         {
-            return new UnityWebRequest(url, "POST", postData);
+            return new UnityWebRequest(url, postData);
         }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
@@ -33,17 +30,12 @@ namespace UnityEngine.Networking
             if (uri.Host == "localhost")
             {
                 downloadHandler.text = global::Server.GameServer.Handle(uri.AbsolutePath, m_body);
-                responseCode = 200;
             }
             else
             {
                 error = "Cannot resolve destination host";
             }
             return new UnityWebRequestAsyncOperation { isDone = true };
-        }
-
-        public void Dispose()
-        {
         }
     }
 }

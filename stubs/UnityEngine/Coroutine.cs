@@ -1,5 +1,5 @@
 // Stand-in for the game engine (UnityEngine): a running coroutine. It waits on what it yields:
-// null for a frame, WaitForSeconds, a nested IEnumerator or Coroutine, or a custom instruction.
+// null for a frame, WaitForSeconds, a nested IEnumerator or Coroutine, or an AsyncOperation.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -36,8 +36,6 @@ namespace UnityEngine
                     return Time.time < m_waitUntil;
                 case Coroutine inner:
                     return !inner.m_done;
-                case CustomYieldInstruction custom:
-                    return custom.keepWaiting;
                 case AsyncOperation op:
                     return !op.isDone;
                 default:
@@ -75,7 +73,7 @@ namespace UnityEngine
                     {
                         m_waitUntil = Time.time + wait.m_seconds;
                     }
-                    if (current is Coroutine || current is CustomYieldInstruction || current is AsyncOperation)
+                    if (current is Coroutine || current is AsyncOperation)
                     {
                         if (!IsWaiting())
                         {

@@ -164,15 +164,9 @@ namespace UnityEngine
             if (type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type))
             {
                 object result = Activator.CreateInstance(type, true);
-                for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in SerializedFields(type))
                 {
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        if (IsSerialized(f))
-                        {
-                            f.SetValue(result, CopyValue(f.GetValue(value), map, depth + 1));
-                        }
-                    }
+                    f.SetValue(result, CopyValue(f.GetValue(value), map, depth + 1));
                 }
                 return result;
             }

@@ -15,8 +15,6 @@ public class EffectMgr
         CMN_MAP_CLEAR_1,
     }
 
-    private TextAsset _commonEffectData;
-
     /// <summary>Starts a lasting effect on the target (an object named after its type under it), unless it already plays there.</summary>
     public Effect StartBuff(EffectType type, GameObject target)
     {
@@ -51,17 +49,15 @@ public class EffectMgr
         Debug.Log("effect " + type + " at " + x + ", " + y);
     }
 
-    /// <summary>Loads the data of a group of common effects, then calls onLoaded.</summary>
+    /// <summary>Gets a group of common effects ready, then calls onLoaded; no effect is drawn here, so there is no data to load.</summary>
     public void InitCommonEffect(string path, bool isBattle, bool isPreload, bool isAsync, Action onLoaded)
     {
-        _commonEffectData = Resources.Load<TextAsset>(path);
         onLoaded.Call();
     }
 
-    /// <summary>Lets go of the effects made from the latest common effect data.</summary>
+    /// <summary>Lets go of the effects made from the latest common effect data; none is held here.</summary>
     public void DisposeLatestMadeEffects()
     {
-        _commonEffectData = null;
     }
 
     // Time a one-shot effect plays before it goes.

@@ -37,8 +37,6 @@ public class UIManager : MonoBehaviour
 
     public ViewScene CurrentViewScene { get; private set; }
 
-    public ChangeViewSceneParam CurrentViewSceneParam { get; private set; }
-
     /// <summary>True on a screen as long as an iPhone X's (twice as wide as high or more).</summary>
     public static bool IsIphoneX
     {
@@ -74,7 +72,6 @@ public class UIManager : MonoBehaviour
 
         Debug.Log("ViewScene " + scene);
         CurrentViewScene = scene;
-        CurrentViewSceneParam = param ?? new ChangeViewSceneParam();
         _viewSceneRoot = new GameObject(scene.ToString());
         _viewSceneRoot.transform.SetParent(transform, false);
 

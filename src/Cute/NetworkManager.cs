@@ -38,7 +38,7 @@ namespace Cute
             if (!string.IsNullOrEmpty(request.error))
             {
                 Debug.LogError("Connect " + task.Path + ": " + request.error);
-                task.SetResult(NetworkTask.ResultCode.NetworkError, 0, null);
+                task.SetResult(NetworkTask.ResultCode.NetworkError, null);
                 if (onFailed != null) onFailed(task.Result);
                 yield break;
             }
@@ -48,12 +48,12 @@ namespace Cute
             if (resultCode != RESULT_CODE_SUCCESS)
             {
                 Debug.LogError("Connect " + task.Path + ": result code " + resultCode);
-                task.SetResult(NetworkTask.ResultCode.ServerError, resultCode, null);
+                task.SetResult(NetworkTask.ResultCode.ServerError, null);
                 if (onErrorCode != null) onErrorCode(resultCode);
                 yield break;
             }
 
-            task.SetResult(NetworkTask.ResultCode.Success, resultCode, response["data"]);
+            task.SetResult(NetworkTask.ResultCode.Success, response["data"]);
             if (onSuccess != null) onSuccess(task.Result);
         }
     }

@@ -29,9 +29,6 @@ namespace Cute
 
         public ResultCode Result { get; private set; }
 
-        /// <summary>The server's result code when it refused the request.</summary>
-        public int ErrorCode { get; private set; }
-
         public virtual string GetRequestBody()
         {
             return _params.ToJson();
@@ -40,10 +37,9 @@ namespace Cute
         /// <summary>Keeps what the task needs of the answer's data.</summary>
         protected abstract void Parse(JsonData data);
 
-        public void SetResult(ResultCode result, int errorCode, JsonData data)
+        public void SetResult(ResultCode result, JsonData data)
         {
             Result = result;
-            ErrorCode = errorCode;
             if (result == ResultCode.Success)
             {
                 Parse(data);

@@ -13,14 +13,10 @@ namespace Wizard
         public class AICsvLoadingInfo
         {
             public int DeckId;
-            public int StyleId;
-            public int EmoteId;
 
             public AICsvLoadingInfo(int deckId, int styleId, int emoteId)
             {
                 DeckId = deckId;
-                StyleId = styleId;
-                EmoteId = emoteId;
             }
         }
 

@@ -1,7 +1,6 @@
 // Stand-in for the game server: the story requests. Story info is the data's "story_info" entry
-// "<section>_<chara>" with the cards under maintenance; the deck lists are the data's "decks" (a
-// story's own list: "story_decks" "<story ID>", when there); a story start is kept as the
-// data's "story_start" and logged.
+// "<section>_<chara>" with the cards under maintenance; the deck lists are the data's "decks"; a
+// story start is kept as the data's "story_start" and logged.
 using System.Text.Json.Nodes;
 
 namespace Server
@@ -28,8 +27,7 @@ namespace Server
         [Answer("story/deck_list")]
         private static JsonNode StoryDeckList(JsonObject request, JsonObject data)
         {
-            JsonNode storyDecks = data["story_decks"]?[request["story_id"].ToString()];
-            return storyDecks == null ? DeckInfo(request, data) : new JsonObject { ["deck_group_list"] = storyDecks.DeepClone() };
+            return DeckInfo(request, data);
         }
 
         [Answer("story/start")]

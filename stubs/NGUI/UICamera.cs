@@ -49,12 +49,6 @@ public static class UICamera
         {
             return false;
         }
-        // A drag takes the list from a spring still easing it.
-        SpringPanel spring = view.GetComponent<SpringPanel>();
-        if (spring != null)
-        {
-            spring.enabled = false;
-        }
         view.MoveRelative(new Vector3(0f, dy, 0f));
         // The wheel turned down moves the content up, and up moves it down.
         Engine.SetScrollDelta(new Vector2(0f, -Math.Sign(dy)));

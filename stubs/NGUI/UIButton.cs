@@ -1,5 +1,5 @@
 // Stand-in for the NGUI UI toolkit: a clickable button. A click (the toolkit's "OnClick" message)
-// runs its onClick calls, only while the button is enabled.
+// runs its onClick calls; UICamera sends none to a disabled button.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -18,10 +18,7 @@ public class UIButton : MonoBehaviour
 
     private void OnClick()
     {
-        if (isEnabled)
-        {
-            EventDelegate.Execute(onClick);
-        }
+        EventDelegate.Execute(onClick);
     }
 
     internal override string ScreenText()

@@ -1,13 +1,10 @@
 // Stand-in for the NGUI UI toolkit: an on/off switch. Changing its value (by a click or by code)
-// runs its onChange calls, with UIToggle.current set to it meanwhile.
+// runs its onChange calls.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIToggle : MonoBehaviour
 {
-    /// <summary>The toggle whose onChange calls are running.</summary>
-    public static UIToggle current;
-
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     [SerializeField]
@@ -16,7 +13,6 @@ public class UIToggle : MonoBehaviour
     public bool value
     {
         get { return m_value; }
-        set { Set(value); }
     }
 
     public void Set(bool state)
@@ -26,24 +22,12 @@ public class UIToggle : MonoBehaviour
             return;
         }
         m_value = state;
-        UIToggle previous = current;
-        current = this;
-        try
-        {
-            EventDelegate.Execute(onChange);
-        }
-        finally
-        {
-            current = previous;
-        }
+        EventDelegate.Execute(onChange);
     }
 
     private void OnClick()
     {
-        if (enabled)
-        {
-            Set(!m_value);
-        }
+        Set(!m_value);
     }
 
     internal override string ScreenText()

@@ -1,14 +1,11 @@
-// Stand-in for the NGUI UI toolkit: a rectangle drawn on screen, with its colour (alpha included),
-// depth and size in pixels, centred on its transform.
+// Stand-in for the NGUI UI toolkit: a rectangle drawn on screen, with its colour (alpha included)
+// and size in pixels, centred on its transform.
 using UnityEngine;
 
 public class UIWidget : UIRect
 {
     [SerializeField]
     private Color m_color = Color.white;
-
-    [SerializeField]
-    private int m_depth;
 
     [SerializeField]
     private int m_width = 100;
@@ -26,12 +23,6 @@ public class UIWidget : UIRect
     {
         get { return m_color.a; }
         set { m_color.a = value; }
-    }
-
-    public int depth
-    {
-        get { return m_depth; }
-        set { m_depth = value; }
     }
 
     public int width

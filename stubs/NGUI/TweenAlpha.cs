@@ -30,11 +30,6 @@ public class TweenAlpha : UITweener
         tween.delay = 0f;
         tween.Restart();
         tween.enabled = true;
-        if (duration <= 0f)
-        {
-            tween.OnUpdate(1f);
-            tween.enabled = false;
-        }
         return tween;
     }
 }

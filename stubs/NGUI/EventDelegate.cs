@@ -28,25 +28,17 @@ public class EventDelegate
         mCallback = call;
     }
 
-    public EventDelegate(MonoBehaviour target, string methodName)
-    {
-        mTarget = target;
-        mMethodName = methodName;
-    }
-
-    /// <summary>Makes the call; false if there was nothing to call.</summary>
-    public bool Execute()
+    /// <summary>Makes the call, if there is one.</summary>
+    public void Execute()
     {
         if (mCallback != null)
         {
             mCallback();
-            return true;
         }
-        if (mTarget != null && !string.IsNullOrEmpty(mMethodName))
+        else if (mTarget != null && !string.IsNullOrEmpty(mMethodName))
         {
-            return Engine.Invoke(mTarget, mMethodName, null);
+            Engine.Invoke(mTarget, mMethodName, null);
         }
-        return false;
     }
 
     /// <summary>Makes every call of the list, in order; a failing call is logged and the rest still run.</summary>

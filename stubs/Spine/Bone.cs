@@ -88,10 +88,5 @@ namespace Spine
             c = pc * la + pd * lc;
             d = pc * lb + pd * ld;
         }
-
-        public override string ToString()
-        {
-            return m_name;
-        }
     }
 }

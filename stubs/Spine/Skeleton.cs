@@ -10,7 +10,6 @@ namespace Spine
         private readonly SkeletonData m_data;
         private readonly List<Bone> m_bones = new List<Bone>();
         internal Skin m_skin;
-        internal float m_time;
 
         internal Skeleton(SkeletonData data)
         {
@@ -65,10 +64,9 @@ namespace Spine
             m_skin = skin;
         }
 
-        /// <summary>Advances the skeleton's clock; here no part of the pose depends on it.</summary>
+        /// <summary>Advances the pose by delta seconds; the bones here keep their setup pose, so nothing moves.</summary>
         public void Update(float delta)
         {
-            m_time += delta;
         }
     }
 }

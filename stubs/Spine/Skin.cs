@@ -15,10 +15,5 @@ namespace Spine
         }
 
         public string Name { get; private set; }
-
-        public override string ToString()
-        {
-            return Name;
-        }
     }
 }

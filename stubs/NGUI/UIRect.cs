@@ -1,7 +1,7 @@
 // Stand-in for the NGUI UI toolkit: the base of widgets and panels. Its top and bottom anchors keep
-// the rectangle's edges at a distance from a target: a point between the target's bottom and top
-// edges (relative, 0 = bottom, 1 = top) plus some pixels (absolute). A target with a widget has
-// that widget's height, centred on it; any other target is a point.
+// the rectangle's edges some pixels (absolute) from a target, and the rectangle midway between
+// them. The one target the game gives is a plain object, a point, so relative (a place between a
+// target's edges) has nothing to pick from.
 using System;
 using UnityEngine;
 
@@ -20,31 +20,21 @@ public abstract class UIRect : MonoBehaviour
 
     private void Update()
     {
-        if (topAnchor == null || bottomAnchor == null || topAnchor.target == null || bottomAnchor.target == null)
+        if (topAnchor.target == null || bottomAnchor.target == null)
         {
             return;
         }
-        SetVerticalEdges(AnchorEdge(bottomAnchor), AnchorEdge(topAnchor));
+        Vector3 p = transform.localPosition;
+        p.y = (AnchorEdge(bottomAnchor) + AnchorEdge(topAnchor)) * 0.5f;
+        transform.localPosition = p;
     }
 
     /// <summary>The anchor's edge, in this object's parent space.</summary>
     private float AnchorEdge(AnchorPoint anchor)
     {
-        Transform target = anchor.target;
-        Vector3 centre = target.position;
-        UIWidget widget = target.GetComponent<UIWidget>();
-        float half = widget != null ? widget.height * 0.5f * target.lossyScale.y : 0f;
-        float world = centre.y - half + 2f * half * anchor.relative;
+        Vector3 point = anchor.target.position;
         Transform parent = transform.parent;
-        float local = parent == null ? world : parent.InverseTransformPoint(new Vector3(centre.x, world, centre.z)).y;
+        float local = parent == null ? point.y : parent.InverseTransformPoint(point).y;
         return local + anchor.absolute;
-    }
-
-    /// <summary>Places the rectangle between these edges (parent space).</summary>
-    internal virtual void SetVerticalEdges(float bottom, float top)
-    {
-        Vector3 p = transform.localPosition;
-        p.y = (bottom + top) * 0.5f;
-        transform.localPosition = p;
     }
 }

@@ -37,12 +37,6 @@ public class UIWidget : UIRect
         set { m_height = value; }
     }
 
-    internal override void SetVerticalEdges(float bottom, float top)
-    {
-        base.SetVerticalEdges(bottom, top);
-        m_height = Mathf.RoundToInt(top - bottom);
-    }
-
     /// <summary>What the text screen adds for a see-through widget, e.g. " alpha 0.50".</summary>
     internal string AlphaText()
     {

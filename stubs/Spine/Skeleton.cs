@@ -39,10 +39,6 @@ namespace Spine
         /// <summary>The bone of that name, or null.</summary>
         public Bone FindBone(string boneName)
         {
-            if (boneName == null)
-            {
-                throw new ArgumentNullException("boneName", "boneName cannot be null.");
-            }
             foreach (Bone bone in m_bones)
             {
                 if (bone.m_name == boneName)

@@ -65,10 +65,8 @@ public class EventDelegate
         }
     }
 
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback)
+    public static void Add(List<EventDelegate> list, Callback callback)
     {
-        var del = new EventDelegate(callback);
-        list.Add(del);
-        return del;
+        list.Add(new EventDelegate(callback));
     }
 }

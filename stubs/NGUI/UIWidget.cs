@@ -1,14 +1,11 @@
-// Stand-in for the NGUI UI toolkit: a rectangle drawn on screen, with its colour (alpha included),
-// depth and size in pixels, centred on its transform.
+// Stand-in for the NGUI UI toolkit: a rectangle drawn on screen, with its colour (alpha included)
+// and size in pixels, centred on its transform.
 using UnityEngine;
 
 public class UIWidget : UIRect
 {
     [SerializeField]
     private Color m_color = Color.white;
-
-    [SerializeField]
-    private int m_depth;
 
     [SerializeField]
     private int m_width = 100;
@@ -28,12 +25,6 @@ public class UIWidget : UIRect
         set { m_color.a = value; }
     }
 
-    public int depth
-    {
-        get { return m_depth; }
-        set { m_depth = value; }
-    }
-
     public int width
     {
         get { return m_width; }
@@ -44,12 +35,6 @@ public class UIWidget : UIRect
     {
         get { return m_height; }
         set { m_height = value; }
-    }
-
-    internal override void SetVerticalEdges(float bottom, float top)
-    {
-        base.SetVerticalEdges(bottom, top);
-        m_height = Mathf.RoundToInt(top - bottom);
     }
 
     /// <summary>What the text screen adds for a see-through widget, e.g. " alpha 0.50".</summary>

@@ -42,7 +42,7 @@ public class Prediction
         {
             foreach (string icon in new[] { ForecastBanishIconAttachVfx.ICON, ForecastDeathIconAttachVfx.ICON, ForecastRandomSkillUseCardVfx.ICON })
             {
-                Transform iconTransform = card.View == null ? null : card.View.transform.Find(icon);
+                Transform iconTransform = card.View.transform.Find(icon);
                 if (iconTransform != null)
                 {
                     Object.Destroy(iconTransform.gameObject);

@@ -13,8 +13,8 @@ public class BattleCardBase
     public CardParameter BaseParameter { get; private set; }
     public List<string> Tribe { get; private set; }
     public bool IsSummoned { get; private set; }
-    public int Cost { get; private set; }
-    public int Atk { get; set; }
+    public int Cost { get { return BaseParameter.Cost; } }
+    public int Atk { get { return BaseParameter.Atk; } }
     public int Life { get; set; }
     public bool IsOnField { get; set; }
     public bool CanAttack { get; set; }
@@ -30,8 +30,6 @@ public class BattleCardBase
         Index = index;
         IsPlayer = isPlayer;
         BaseParameter = new CardParameter(data);
-        Cost = BaseParameter.Cost;
-        Atk = BaseParameter.Atk;
         Life = BaseParameter.Life;
         IsOnField = (string)data["place"] == "field";
         IsSummoned = data.ContainsKey("summoned") && (bool)data["summoned"];

@@ -1,12 +1,9 @@
 // The game's own namespaces that the first commit names only in `using` lines and that hold no type.
 namespace AppliDataList.MasterTable.BattleEffectAppliMaster { }
-namespace BattleTest { }
 namespace BattleTest.BattleSetUtil { }
 namespace LandScape { }
 namespace MasterDataTable { }
-namespace Wizard.Battle.Command { }
 namespace Wizard.Battle.Command.Holder { }
-namespace Wizard.Battle.Player { }
 namespace Wizard.Battle.State { }
 namespace Wizard.Extension { }
 namespace Wizard.Script { }

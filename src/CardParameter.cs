@@ -1,8 +1,8 @@
 using LitJson;
 
 /// <summary>
-/// A card's printed values, from the battle data: name, type ("unit", "spell" or "class"),
-/// skill ("banish", "random" or none), cost, attack and life.
+/// A card's printed values, from the battle data or the card master (Master/Card): name, type
+/// ("unit", "spell" or "class"), skill ("banish", "random" or none), cost, attack and life.
 /// </summary>
 public class CardParameter
 {

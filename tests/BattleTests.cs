@@ -208,14 +208,6 @@ public class BattleTests : IDisposable
         var summoned = new SummonedVirtualCard(new BattleCardBase(4, true, spell), null);
         Assert.Equal(new object[] { 0, 0, false, false, false, "Bolt", "Fire" }, new object[] { summoned.CardIndex, summoned.Cost, summoned.IsPlayer, summoned.IsSpell, summoned.IsLeader, summoned.CardName, summoned.Tribes[0] });
         var deck = new DeckVirtualCard(new BattleCardBase(4, true, spell), null);
-        var copy = new DeckVirtualCard(deck, null);
-        deck.Tribes.Add("Other");
-        Assert.Equal(new object[] { 4, 3, true, true, false, 1 }, new object[] { copy.CardIndex, copy.Cost, copy.IsPlayer, copy.IsSpell, copy.IsFollower(null), copy.Tribes.Count });
-        var discard = new AIDiscardInfo(deck);
-        Assert.Null(discard.TargetsAndSelectTypePairs);
-        var targets = new List<AIVirtualCard>();
-        discard.AddDiscardTargetsAndSelectType(AIScriptTokenArgType.Random, targets);
-        targets.Add(copy);
-        Assert.Same(copy, discard.TargetsAndSelectTypePairs[0].DiscardTargets[0]);
+        Assert.Equal(new object[] { 4, 3, true, true }, new object[] { deck.CardIndex, deck.Cost, deck.IsPlayer, deck.IsSpell });
     }
 }

@@ -1485,7 +1485,7 @@ public class AreaSelectUI : UIBase
             // 160.
             var cy = 400f - SelectChapterIndex * CHAPTERLISTICON_OFFSET_Y;
 
-            var posv = ChapterListScrollView.transform.position;
+            var posv = ChapterListScrollView.transform.localPosition;
             posv.y = cy;
             ChapterListScrollView.transform.localPosition = posv;
             // The clip offset must move opposite to the panel so the visible window stays on the
@@ -2842,7 +2842,6 @@ public class AreaSelectUI : UIBase
         {
             NtFreshManTutorial.GetInstance().ToggleFreshman( NtFreshManTutorial.FreshManType.STORY, false );
         }
-        GameMgr.GetIns().GetSoundMgr().PlaySe( Se.TYPE.SYS_BTN_DECIDE );
     }
 
     // 強制的にInかOut

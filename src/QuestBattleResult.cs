@@ -381,7 +381,7 @@ public class QuestBattleResult : MonoBehaviour
         int restPoint = Mathf.Max(0, questFinishData.NecessaryPointList[questLv - 1] - questPointNow);
 
         this._questPointLabel.text = initialCurrentPoint.ToString();
-        this._questPointAddLabel.text = "+" + (questFinishData.AddPoint - diffPoint);
+        this._questPointAddLabel.text = string.Format("{0}{1}", questFinishData.AddPoint >= 0 ? "+" : string.Empty, questFinishData.AddPoint - diffPoint);
         this._questPointRestLabel.text = restPoint.ToString();
         // The fill is the fraction of the current level's requirement, capped at 1. A requirement
         // of 0 shows a full gauge instead of dividing by zero.

@@ -180,11 +180,11 @@ public class QuestSpecialBattleResult : MonoBehaviour
         {
             this._smallQuestInfo.gameObject.SetActive(true);
             this._smallQuestInfo.SetInfoBeforeAddingPoint();
-
-            // 従来の右側で演出する予定の部分を見えないように退避する
-            this._battleResultNewControl.DefaultPosDict["QuestPointInfo"] = this._questPointInfo.transform.localPosition;
-            this._questPointInfo.transform.localPosition = this._battleResultNewControl.DefaultPosDict["QuestPointInfo"] + Vector3.left * 2000f;
         }
+
+        // 従来の右側で演出する予定の部分を見えないように退避する
+        this._battleResultNewControl.DefaultPosDict["QuestPointInfo"] = this._questPointInfo.transform.localPosition;
+        this._questPointInfo.transform.localPosition = this._battleResultNewControl.DefaultPosDict["QuestPointInfo"] + Vector3.left * 2000f;
     }
 
     private void InitLargeQuestInfo()

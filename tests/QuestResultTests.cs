@@ -71,6 +71,7 @@ public class QuestResultTests
     {
         Open(UIManager.ViewScene.QuestSpecialResult, isSpecialEffect: true);
         Assert.Empty(Engine.FindActive("SmallQuestInfo"));
+        Assert.Equal(400f - 2000f, Engine.FindActive("QuestPointInfo")[0].transform.localPosition.x);
         Assert.Equal("QuestAtlas", Find<UISprite>("Logo").atlas.name);
         Assert.Null(Find<UISprite>("Frame").atlas);
         Engine.Wait(1.5f);

@@ -44,7 +44,8 @@ namespace QuestSpecialResult
         void SetPoint(int point)
         {
             this._pointLabel.text = point.ToString();
-            this._addPointLabel.text = "+" + QuestFinish.data.GetTotalAddPoint();
+            int addPoint = QuestFinish.data.GetTotalAddPoint();
+            this._addPointLabel.text = string.Format("{0}{1}", addPoint >= 0 ? "+" : string.Empty, addPoint);
         }
     }
 }

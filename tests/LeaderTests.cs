@@ -115,6 +115,14 @@ public class LeaderTests
         Assert.Equal(ClassCharaPrm.MotionType.first_damage, enemy.GetMotion());
         Assert.True(enemy._backSpineObject._animator.GetCurrentAnimatorStateInfo(0).IsName("first_damage"));
         Assert.Single(Engine.FindActive("eff_class_900_aura(Clone)"));
+
+        // Without the front layer the back one still plays the evolve motion and its effects.
+        Engine.Wait(2f);
+        enemy._frontSpineObject.Clear();
+        enemy.PlayMotion(ClassCharaPrm.MotionType.first_attack);
+        Engine.Wait(0.5f);
+        Assert.True(enemy._backSpineObject._animator.GetCurrentAnimatorStateInfo(0).IsName("first_attack"));
+        Assert.Single(Engine.FindActive("eff_class_900_hand(Clone)"));
     }
 
     [Fact]

@@ -36,10 +36,12 @@ namespace UnityEngine
             set { sharedMaterial = value; }
         }
 
-        /// <summary>The renderer's own array: an element set here stays set.</summary>
+        /// <summary>A copy of the renderer's array, as the engine gives it: an element set in it
+        /// reaches the renderer only when the array is set back.</summary>
         public Material[] materials
         {
-            get { return m_Materials; }
+            get { return (Material[])m_Materials.Clone(); }
+            set { m_Materials = value; }
         }
 
         /// <summary>An asset's name for the text screen, or null when there is none or it is long.</summary>

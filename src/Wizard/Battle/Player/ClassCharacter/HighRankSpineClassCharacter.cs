@@ -191,10 +191,9 @@ namespace Wizard.Battle.Player.ClassCharacter
             // 1stスキンの進化演出(通常攻撃、スキル、被ダメ)
             if (isEvolve)
             {
-                // One frame's duration of the current front clip, passed to Play as its normalized
-                // start time. This line reads the front animator before the null check below, so
-                // evolve motions need a front animator.
-                var fps = 1f / _frontSpineObject._animator.GetCurrentAnimatorClipInfo(0)[0].clip.frameRate;
+                // One frame's duration of the current front clip (the back one's when the front has
+                // no animator), passed to Play as its normalized start time.
+                var fps = 1f / (_frontSpineObject._animator != null ? _frontSpineObject._animator : _backSpineObject._animator).GetCurrentAnimatorClipInfo(0)[0].clip.frameRate;
                 if (_frontSpineObject._animator != null)
                 {
                     _frontSpineObject._animator.Play(motionType.ToString(), 0, fps);
@@ -261,7 +260,7 @@ namespace Wizard.Battle.Player.ClassCharacter
                         }));
 
                         // An empty bone name leaves the effect where SkinEffectVfx put it.
-                        // Tracking always uses the front skeleton.
+                        // Tracking always uses the front skeleton; without one it ends at once.
                         if (effect.TargetBoneName != "")
                         {
                             seqEffectVfx.Register(InstantVfx.Create(() =>
@@ -271,7 +270,7 @@ namespace Wizard.Battle.Player.ClassCharacter
                                     Vector3.zero,
                                     true,
                                     true,
-                                    _frontSpineObject._skeletonMecanim.Skeleton.FindBone(effect.TargetBoneName),
+                                    _frontSpineObject._skeletonMecanim != null ? _frontSpineObject._skeletonMecanim.Skeleton.FindBone(effect.TargetBoneName) : null,
                                     false
                                 ));
                             }));
@@ -282,12 +281,26 @@ namespace Wizard.Battle.Player.ClassCharacter
                 }
 
                 seqEvoVfx.Register(parallelEffectVfx);
-                // Outside a battle the effect objects are still instantiated, but the sequence is
-                // never registered.
+                // Outside a battle no VfxMgr runs the sequence, so a coroutine of its own does.
                 if (BattleManagerBase.GetIns() != null)
                 {
                     BattleManagerBase.GetIns().VfxMgr.RegisterImmediateVfx(seqEvoVfx);
                 }
+                else
+                {
+                    BattleCoroutine.GetInstance().StartCoroutine(this.PlayVfx(seqEvoVfx));
+                }
+            }
+        }
+
+        /// <summary>Plays the vfx and updates it once a frame until it ends.</summary>
+        private IEnumerator PlayVfx(VfxBase vfx)
+        {
+            vfx.Play();
+            while (!vfx.IsEnd)
+            {
+                yield return null;
+                vfx.Update();
             }
         }
 

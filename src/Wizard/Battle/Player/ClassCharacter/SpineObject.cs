@@ -63,15 +63,17 @@ namespace Wizard.Battle.Player.ClassCharacter
 			_spineMaterial.SetInt("_Stencil", stencil);
 			meshRenderer.material = _spineMaterial;
 
-			for (int i = 0; i < meshRenderer.materials.Length; ++i)
+			var materials = meshRenderer.materials;
+			for (int i = 0; i < materials.Length; ++i)
 			{
-				var material = meshRenderer.materials[i];
+				var material = materials[i];
 				if (material != null && material.GetInt("_Stencil") != stencil)
 				{
-                    meshRenderer.materials[i] = GameObject.Instantiate(material);
-					meshRenderer.materials[i].SetInt("_Stencil", stencil);
+                    materials[i] = GameObject.Instantiate(material);
+					materials[i].SetInt("_Stencil", stencil);
 				}
 			}
+			meshRenderer.materials = materials;
 		}
 
 		/// <summary>

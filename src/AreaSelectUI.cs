@@ -512,10 +512,10 @@ public class AreaSelectUI : UIBase
         CN_StrategyBtns.gameObject.SetActive(false);
 
         CN_Skip_Toggle.Set(Wizard.PlayerPrefsWrapper.GetBool(Wizard.PlayerPrefsWrapper.IS_SKIP_CLEARED_STORY_BATTLE));
-        var p = Wizard.PlayerPrefsWrapper.IS_SKIP_CLEARED_STORY_BATTLE;
+        var skipBattleKey = Wizard.PlayerPrefsWrapper.IS_SKIP_CLEARED_STORY_BATTLE;
         EventDelegate.Add( CN_Skip_Toggle.onChange, () =>
             {
-                Wizard.PlayerPrefsWrapper.SetBool( p, CN_Skip_Toggle.value );
+                Wizard.PlayerPrefsWrapper.SetBool( skipBattleKey, CN_Skip_Toggle.value );
                 GameMgr.GetIns().GetSoundMgr().PlaySe( CN_Skip_Toggle.value ? Se.TYPE.SYS_SETTING_ON : Se.TYPE.SYS_SETTING_OFF );
             } );
 
@@ -640,9 +640,9 @@ public class AreaSelectUI : UIBase
             IsConnectStoryMasterEnd = false;
             var storyInfoTask = new Wizard.StoryInfoTask( Wizard.Data.StorySection.IsLimitedStory );
             storyInfoTask.SetParameter( _selectSectionId, _selectCharaId );
-            StartCoroutine( NetworkManager.Connect( storyInfoTask, OnRequestFinished1, Wizard.BaseTask.OnRequestFailed, Wizard.BaseTask.OnFailedErrorCode ) );
-            // OnRequestFinished1 sets the flag for any result code, so the loop also ends after a
-            // failed request.
+            StartCoroutine( NetworkManager.Connect( storyInfoTask, OnStoryInfoRequestFinished, Wizard.BaseTask.OnRequestFailed, Wizard.BaseTask.OnFailedErrorCode ) );
+            // OnStoryInfoRequestFinished sets the flag for any result code, so the loop also ends
+            // after a failed request.
             while ( !IsConnectStoryMasterEnd )
             {
                 yield return null;
@@ -1000,11 +1000,9 @@ public class AreaSelectUI : UIBase
             return false;
         }
 
-        int _chapterNum = _currentNumberOfUnlockedChapters;
-
         // An unlock is played only when more chapters are open now than were open when the story
         // was started.
-        return ( nowAreaAllNum > _chapterNum );
+        return ( nowAreaAllNum > _currentNumberOfUnlockedChapters );
     }
 
     //新章開放時にすわセットする処理
@@ -1092,8 +1090,8 @@ public class AreaSelectUI : UIBase
 
         // The same wait is worked out on entry and every frame so the label time lines up with the
         // countdown start.
-        var isDelayFirstClear = _BG.ChapterExtraData == null ? 0f : _BG.ChapterExtraData.FirstClearEffectDelayTime;
-        var startwaitsec = CLEAR_EFFECT_WAIT_SEC + isDelayFirstClear;
+        var firstClearEffectDelay = _BG.ChapterExtraData == null ? 0f : _BG.ChapterExtraData.FirstClearEffectDelayTime;
+        var startwaitsec = CLEAR_EFFECT_WAIT_SEC + firstClearEffectDelay;
 
         // The label shows CLEAR_LABEL_DELAY_SEC after the countdown starts; with no extra delay
         // the timer starts at 1.1, so the label appears below 0.7, about 0.4 s in.
@@ -1159,8 +1157,8 @@ public class AreaSelectUI : UIBase
         effect.transform.localPosition = Vector3.zero;
         effect.gameObject.SetActive( true );
 
-        var isDelayFirstClear = _BG.ChapterExtraData == null ? 0f : _BG.ChapterExtraData.FirstClearEffectDelayTime;
-        var startwaitsec = CLEAR_EFFECT_WAIT_SEC + isDelayFirstClear;
+        var firstClearEffectDelay = _BG.ChapterExtraData == null ? 0f : _BG.ChapterExtraData.FirstClearEffectDelayTime;
+        var startwaitsec = CLEAR_EFFECT_WAIT_SEC + firstClearEffectDelay;
 
         NewAreaTimer = startwaitsec;
     }
@@ -1406,11 +1404,11 @@ public class AreaSelectUI : UIBase
 
         //  スクロール位置清聴用
         {
-            var scrollYClamped = ChapterListScrollView.transform.localPosition.y;
+            var scrollY = ChapterListScrollView.transform.localPosition.y;
             // The list scrolls 80 units per chapter from a top of 450, so a local Y of 450 maps to
             // index 0 and 290 maps to index 2; the result is clamped into the button list so
             // over-scroll never selects past either end.
-            var newIndex = (450 - (int)scrollYClamped) / 80;
+            var newIndex = (450 - (int)scrollY) / 80;
             if (newIndex < 0) newIndex = 0;
             else if (newIndex >= _chapterSelectButtonList.Count) newIndex = _chapterSelectButtonList.Count - 1;
             
@@ -1455,7 +1453,6 @@ public class AreaSelectUI : UIBase
 
         if (AREASELECT_MODE != AreaSelectMode.Tutorial && AreaSelectMode.TutorialReplay != AREASELECT_MODE)
         {
-            var dataMgr = GameMgr.GetIns().GetDataMgr();
             Wizard.ScenarioSummary.Data summaryData = m_ScenarioSummary.GetData(SelectStoryClassId, ChapterDataList[SelectChapterIndex].ChapterID, null);
             if (summaryData != null)
             {
@@ -1584,7 +1581,7 @@ public class AreaSelectUI : UIBase
     /// リクエスト処理が終わったときのコールバック
     /// </summary>
     /// <param name="successcode">成功終了しているかどうか</param>
-    private void OnRequestFinished1(Cute.NetworkTask.ResultCode successcode)
+    private void OnStoryInfoRequestFinished(Cute.NetworkTask.ResultCode successcode)
     {
         IsConnectStoryMasterEnd = true;
     }
@@ -1720,7 +1717,7 @@ public class AreaSelectUI : UIBase
         {
             if (ChapterDataList[i].IsOpen)
             {
-                Wizard.ChapterSelectButton button = (Wizard.ChapterSelectButton)Instantiate(_chapterSelectButtonOriginal);
+                Wizard.ChapterSelectButton button = Instantiate(_chapterSelectButtonOriginal);
                 button.gameObject.SetActive( true );
                 button.transform.parent = ChapterListScrollView.transform;
                 // Buttons are stacked upward every CHAPTERLISTICON_OFFSET_Y from

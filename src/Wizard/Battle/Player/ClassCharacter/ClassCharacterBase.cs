@@ -35,7 +35,7 @@ namespace Wizard.Battle.Player.ClassCharacter
         public abstract void OutFrame();
         public abstract void PlayMotion(ClassCharaPrm.MotionType motionType);
         public abstract ClassCharaPrm.MotionType GetMotion();
-        public abstract void SetTrigger(string str);
+        public abstract void SetTrigger(string triggerName);
         public abstract void ChangeFace(ClassCharaPrm.FaceType faceType);
         public abstract IEnumerator WaitChangeFace(ClassCharaPrm.FaceType faceType);
         public abstract IEnumerator WaitMotionEnd();
@@ -45,8 +45,8 @@ namespace Wizard.Battle.Player.ClassCharacter
         public abstract bool GetCurrentClipIsName(ClassCharaPrm.MotionType motionType);
 
         protected abstract string GetTagName();
-        protected abstract void SetUpAnchor(GameObject o);
-        protected abstract void AttachOtherUI(GameObject o);
+        protected abstract void SetUpAnchor(GameObject root);
+        protected abstract void AttachOtherUI(GameObject root);
         protected abstract string GetTextureName();
         protected abstract Vector3 GetShieldPosition();
         protected abstract Vector3 GetLifeIconPosition();

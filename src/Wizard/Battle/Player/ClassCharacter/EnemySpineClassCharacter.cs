@@ -7,12 +7,12 @@ namespace Wizard.Battle.Player.ClassCharacter
     {
         protected override string GetTagName() => "Enemy";
 
-        protected override void SetUpAnchor(GameObject o)
+        protected override void SetUpAnchor(GameObject root)
         {
-            o.transform.localPosition = new Vector3(0f, 460f, 30);
+            root.transform.localPosition = new Vector3(0f, 460f, 30);
         }
 
-        protected override void AttachOtherUI(GameObject o)
+        protected override void AttachOtherUI(GameObject root)
         {
         }
 

@@ -73,7 +73,7 @@ namespace Wizard.Battle.Player.ClassCharacter
         /// value. absolutePosition is never read.
         /// </summary>
         public IEnumerator TrackTarget(bool isFront, GameObject effect, Vector3 absolutePosition, bool _followX = true,
-            bool _followY = true, Bone bone = null, bool trackRotation = false, Transform traskScale = null,
+            bool _followY = true, Bone bone = null, bool trackRotation = false, Transform trackScale = null,
             float _coefficient = 1f)
         {
             // Front or back layer chosen once; a later swap of the spine objects does not retarget
@@ -126,10 +126,10 @@ namespace Wizard.Battle.Player.ClassCharacter
 
                 // Scale is rebuilt from the base each frame: base * coefficient, then multiplied
                 // per axis by the tracked transform's local scale.
-                if (traskScale != null)
+                if (trackScale != null)
                 {
                     target.localScale = baseLocalScale * _coefficient;
-                    target.localScale = Vector3.Scale(target.localScale, traskScale.localScale);
+                    target.localScale = Vector3.Scale(target.localScale, trackScale.localScale);
                 }
 
                 yield return null;
@@ -193,22 +193,16 @@ namespace Wizard.Battle.Player.ClassCharacter
             {
                 // One frame's duration of the current front clip (the back one's when the front has
                 // no animator), passed to Play as its normalized start time.
-                var fps = 1f / (_frontSpineObject._animator != null ? _frontSpineObject._animator : _backSpineObject._animator).GetCurrentAnimatorClipInfo(0)[0].clip.frameRate;
+                var frameTime = 1f / (_frontSpineObject._animator != null ? _frontSpineObject._animator : _backSpineObject._animator).GetCurrentAnimatorClipInfo(0)[0].clip.frameRate;
                 if (_frontSpineObject._animator != null)
                 {
-                    _frontSpineObject._animator.Play(motionType.ToString(), 0, fps);
+                    _frontSpineObject._animator.Play(motionType.ToString(), 0, frameTime);
                 }
 
                 if (_backSpineObject._animator != null)
                 {
-                    _backSpineObject._animator.Play(motionType.ToString(), 0, fps);
+                    _backSpineObject._animator.Play(motionType.ToString(), 0, frameTime);
                 }
-
-                // NOTE: 汎用エフェクト互換
-                var _obj =
-                    BattleManagerBase.GetIns() == null
-                        ? new BattleResourceMgr()
-                        : BattleManagerBase.GetIns().BattleResourceMgr;
 
                 // One sequential player that wraps one parallel group: each configured effect runs
                 // its own delayed sequence at the same time as the others.
@@ -225,11 +219,11 @@ namespace Wizard.Battle.Player.ClassCharacter
                     // Entries with an empty prefab name are skipped.
                     if (effect.Prefab != "")
                     {
-                        var p = ResourcesManager.LoadObject(
+                        var effectPrefab = ResourcesManager.LoadObject(
                             ResourcesManager.GetAssetTypePath(effect.Prefab,
                                 AssetLoadPathType.Effect2D), true, false);
 
-                        var effObject = ((GameObject) UnityEngine.Object.Instantiate(p)).AddComponent<EffectBattle>();
+                        var effObject = ((GameObject) UnityEngine.Object.Instantiate(effectPrefab)).AddComponent<EffectBattle>();
                         // Kept inactive until SkinEffectVfx shows it after the delay.
                         effObject.gameObject.SetActive(false);
 
@@ -365,9 +359,9 @@ namespace Wizard.Battle.Player.ClassCharacter
             cardTemplate.CardWrapObjTemp = classObj;
             cardTemplate.Collider = collider.GetComponent<BoxCollider>();
 
-            var isBackPanel = classObjChild.transform;
+            var backPanel = classObjChild.transform;
             // The player side returns this rotation unchanged; other sides may flip the panel.
-            isBackPanel.localRotation = this.ConvertBackPanelRotation(isBackPanel.localRotation);
+            backPanel.localRotation = this.ConvertBackPanelRotation(backPanel.localRotation);
 
             // シールド追加
             var shieldObj = classObj.transform.Find("Shield").gameObject;
@@ -389,27 +383,27 @@ namespace Wizard.Battle.Player.ClassCharacter
             var classMeshRenderer = classObjChild.GetComponent<MeshRenderer>();
             var classObjOutsideRenderer = classObjOutside.GetComponent<MeshRenderer>();
 
-            var m = ResourcesManager.LoadObject(
+            var frameMaterial = ResourcesManager.LoadObject(
                 ResourcesManager.GetAssetTypePath("mt_Encampment_" + skinId + "_Frame",
                     AssetLoadPathType.ClassCharaMaterial), true, false) as Material;
             // The skin frame material is optional; without it no frame texture is loaded and null
             // is passed on.
-            if (m != null)
+            if (frameMaterial != null)
             {
-                m.mainTexture = ResourcesManager.LoadObject<Texture>(
+                frameMaterial.mainTexture = ResourcesManager.LoadObject<Texture>(
                     ResourcesManager.GetAssetTypePath("tx_Encampment_" + skinId + "_Frame",
                         AssetLoadPathType.ClassCharaFrameTexture), true, false);
             }
 
-            var m2 = ResourcesManager.LoadObject<Material>(
+            var classMaterial = ResourcesManager.LoadObject<Material>(
                 ResourcesManager.GetAssetTypePath(this.GetTextureName(),
                     AssetLoadPathType.ClassCharaMaterial), true, false);
             // Texture name is the class colour id as two digits, e.g. 3 becomes "03".
-            m2.mainTexture = ResourcesManager.LoadObject<Texture>(
+            classMaterial.mainTexture = ResourcesManager.LoadObject<Texture>(
                 ResourcesManager.GetAssetTypePath(
-                    ((int)GameMgr.GetIns().GetDataMgr().GetCharaPrmByCharaId(GetCharaId()).ClassColorId).ToString("00"),
+                    GameMgr.GetIns().GetDataMgr().GetCharaPrmByCharaId(GetCharaId()).ClassColorId.ToString("00"),
                     AssetLoadPathType.ClassCharaEncampment), true, false);
-            CardCreatorBase.SetupClassMaterialToCenterCharacterMesh(classMeshRenderer, classObjOutsideRenderer, m2, m);
+            CardCreatorBase.SetupClassMaterialToCenterCharacterMesh(classMeshRenderer, classObjOutsideRenderer, classMaterial, frameMaterial);
 
             shieldObj.SetActive(true);
 
@@ -443,9 +437,9 @@ namespace Wizard.Battle.Player.ClassCharacter
             
             // Starting life is taken from the card parameter with id 0.
             var param = CardMaster.GetInstanceForBattle().GetCardParameterFromId(0);
-            var EnemyHp = lifePoolInstance.transform.Find("LifeLabel").GetComponent<UILabel>();
-            cardTemplate.LifeLabelTemp = EnemyHp;
-            EnemyHp.text = param.Life.ToString();
+            var lifeLabel = lifePoolInstance.transform.Find("LifeLabel").GetComponent<UILabel>();
+            cardTemplate.LifeLabelTemp = lifeLabel;
+            lifeLabel.text = param.Life.ToString();
 
             // Front and back layers load the same skin; the last argument picks the back layer.
             this._frontSpineObject = new SpineObject();
@@ -508,10 +502,10 @@ namespace Wizard.Battle.Player.ClassCharacter
             _backSpineObject.OutFrame(true);
         }
 
-        public override void SetTrigger(string str)
+        public override void SetTrigger(string triggerName)
         {
-            _frontSpineObject._animator.SetTrigger(str);
-            _backSpineObject._animator.SetTrigger(str);
+            _frontSpineObject._animator.SetTrigger(triggerName);
+            _backSpineObject._animator.SetTrigger(triggerName);
         }
 
         public override IEnumerator WaitChangeFace(ClassCharaPrm.FaceType faceType)

@@ -26,10 +26,10 @@ namespace Wizard.Battle.Player.ClassCharacter
             return "Player";
         }
 
-        protected override void SetUpAnchor(GameObject o)
+        protected override void SetUpAnchor(GameObject root)
         {
-            o.transform.localPosition = this.WIDGET_POSITION;
-            var widget = o.AddComponent<UIWidget>();
+            root.transform.localPosition = this.WIDGET_POSITION;
+            var widget = root.AddComponent<UIWidget>();
             // Relative 0 anchors to the target's bottom edge, so both edges follow the container's
             // bottom as the screen size changes.
             widget.bottomAnchor.relative = 0f;
@@ -41,10 +41,10 @@ namespace Wizard.Battle.Player.ClassCharacter
             widget.topAnchor.absolute = this.WIDGET_OFFSET_TOP;
         }
 
-        protected override void AttachOtherUI(GameObject o)
+        protected override void AttachOtherUI(GameObject root)
         {
             // Moving the EP panel under this root makes it follow the anchored leader.
-            BattleManagerBase.GetIns().BattlePlayer.BattleView.EpPanel.transform.parent = o.transform;
+            BattleManagerBase.GetIns().BattlePlayer.BattleView.EpPanel.transform.parent = root.transform;
         }
 
         public override UnityEngine.Vector3 GetSpinePosition()
@@ -80,7 +80,7 @@ namespace Wizard.Battle.Player.ClassCharacter
         public override UnityEngine.Vector3 ConvertSpineScale(UnityEngine.Vector3 originalScale)
         {
             // Enlarges the skeleton by 0.3125%, e.g. a scale of 320 becomes 321.
-            return originalScale * 1.003125f;
+            return originalScale * SpineObject.SPINE_CORRECTION_SCALE;
         }
 
         /// <summary>

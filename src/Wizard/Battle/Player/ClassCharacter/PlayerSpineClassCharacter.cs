@@ -7,14 +7,14 @@ namespace Wizard.Battle.Player.ClassCharacter
     {
         protected override string GetTagName() => "Player";
 
-        protected override void SetUpAnchor(GameObject o)
+        protected override void SetUpAnchor(GameObject root)
         {
-            o.transform.localPosition = new Vector3(0f, -460f, 30);
+            root.transform.localPosition = new Vector3(0f, -460f, 30);
         }
 
-        protected override void AttachOtherUI(GameObject o)
+        protected override void AttachOtherUI(GameObject root)
         {
-            BattleManagerBase.GetIns().BattlePlayer.BattleView.EpPanel.transform.parent = o.transform;
+            BattleManagerBase.GetIns().BattlePlayer.BattleView.EpPanel.transform.parent = root.transform;
         }
 
         protected override string GetTextureName() => "mt_Encampment_Chara_1";

@@ -91,9 +91,9 @@ namespace Wizard.Battle.Player.ClassCharacter
 
         public override ClassCharaPrm.MotionType GetMotion() => _currentMotion;
 
-        public override void SetTrigger(string str)
+        public override void SetTrigger(string triggerName)
         {
-            _spineObject._animator.SetTrigger(str);
+            _spineObject._animator.SetTrigger(triggerName);
         }
 
         /// <summary>The face goes back to skin_01 two frames before the motion ends.</summary>

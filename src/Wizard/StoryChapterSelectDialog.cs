@@ -26,8 +26,7 @@ namespace Wizard
                 button.GetComponent<UITexture>().mainTexture = LoadButtonTexture(subChapter.BtnLoadPath);
                 ScenarioSummary.Data data = summary.GetData(AreaSelectUI.SelectStoryClassId, storyInfoData.chapter_id, subChapter.SubChapterId);
                 button.GetComponentInChildren<UILabel>().text = data != null ? data.Title : "";
-                var picked = subChapter;
-                EventDelegate.Add(button.onClick, () => onSelect(picked));
+                EventDelegate.Add(button.onClick, () => onSelect(subChapter));
             }
             _allTexture.mainTexture = LoadButtonTexture(storyInfoData.AllReadButtonPath);
             EventDelegate.Add(_allButton.onClick, () => onSelectAll());

@@ -37,7 +37,7 @@ public class UIWidget : UIRect
         set { m_height = value; }
     }
 
-    /// <summary>What the text screen adds for a see-through widget, e.g. " alpha 0.50".</summary>
+    /// <summary>What the text screen adds for a see-through widget, e.g. " alpha 0.5".</summary>
     internal string AlphaText()
     {
         return m_color.a < 1f ? " alpha " + m_color.a.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) : "";

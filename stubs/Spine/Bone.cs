@@ -33,7 +33,7 @@ namespace Spine
         {
             get
             {
-                World(out float worldX, out float worldY, out float a, out float b, out float c, out float d);
+                World(out float worldX, out _, out _, out _, out _, out _);
                 return worldX;
             }
         }
@@ -42,7 +42,7 @@ namespace Spine
         {
             get
             {
-                World(out float worldX, out float worldY, out float a, out float b, out float c, out float d);
+                World(out _, out float worldY, out _, out _, out _, out _);
                 return worldY;
             }
         }
@@ -52,7 +52,7 @@ namespace Spine
         {
             get
             {
-                World(out float worldX, out float worldY, out float a, out float b, out float c, out float d);
+                World(out _, out _, out float a, out _, out float c, out _);
                 return (float)(Math.Atan2(c, a) * 180.0 / Math.PI);
             }
         }

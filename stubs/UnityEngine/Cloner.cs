@@ -81,9 +81,9 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                Component cc = copy.AddComponentForClone(c.GetType());
-                map[c] = cc;
-                pairs.Add(new KeyValuePair<Component, Component>(c, cc));
+                Component componentCopy = copy.AddComponentForClone(c.GetType());
+                map[c] = componentCopy;
+                pairs.Add(new KeyValuePair<Component, Component>(c, componentCopy));
             }
             foreach (Transform child in source.transform.m_children)
             {

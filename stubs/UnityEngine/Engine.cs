@@ -72,8 +72,7 @@ namespace UnityEngine
             object[] args = method.GetParameters().Length == 0 ? null : new[] { value };
             try
             {
-                object result = method.Invoke(target, args);
-                if (result is System.Collections.IEnumerator routine && target is MonoBehaviour mb)
+                if (method.Invoke(target, args) is System.Collections.IEnumerator routine && target is MonoBehaviour mb)
                 {
                     mb.StartCoroutine(routine);
                 }

@@ -79,8 +79,7 @@ namespace UnityEngine
             if (original is Component c)
             {
                 GameObject copy = Cloner.CloneGameObject(c.gameObject, parent);
-                int index = c.gameObject.m_components.IndexOf(c);
-                return copy.m_components[index];
+                return copy.m_components[c.gameObject.m_components.IndexOf(c)];
             }
             Object clone = (Object)original.MemberwiseClone();
             clone.m_destroyed = false;

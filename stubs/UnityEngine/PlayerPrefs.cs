@@ -1,5 +1,5 @@
 // Stand-in for the game engine (UnityEngine): the player's saved numbers by key, kept from run to
-// run in a file beside the binary (File).
+// run in a file beside the binary (FilePath).
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        public static string File = Path.Combine(System.AppContext.BaseDirectory, "PlayerPrefs.json");
+        public static string FilePath = Path.Combine(System.AppContext.BaseDirectory, "PlayerPrefs.json");
 
         private static Dictionary<string, int> s_values;
 
@@ -16,8 +16,8 @@ namespace UnityEngine
         {
             get
             {
-                return s_values ?? (s_values = System.IO.File.Exists(File)
-                    ? JsonSerializer.Deserialize<Dictionary<string, int>>(System.IO.File.ReadAllText(File))
+                return s_values ?? (s_values = System.IO.File.Exists(FilePath)
+                    ? JsonSerializer.Deserialize<Dictionary<string, int>>(System.IO.File.ReadAllText(FilePath))
                     : new Dictionary<string, int>());
             }
         }
@@ -31,7 +31,7 @@ namespace UnityEngine
         public static void SetInt(string key, int value)
         {
             Values[key] = value;
-            System.IO.File.WriteAllText(File, JsonSerializer.Serialize(Values));
+            System.IO.File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
         }
     }
 }

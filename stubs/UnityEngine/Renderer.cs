@@ -6,7 +6,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         /// <summary>Names longer than this are left off the text screen.</summary>
-        internal const int ScreenNameLength = 40;
+        internal const int MaxScreenNameLength = 40;
 
         [SerializeField] private Material[] m_Materials = new Material[0];
         [SerializeField] private int m_SortingOrder;
@@ -47,7 +47,7 @@ namespace UnityEngine
         /// <summary>An asset's name for the text screen, or null when there is none or it is long.</summary>
         internal static string ScreenName(Object asset)
         {
-            if (asset == null || string.IsNullOrEmpty(asset.name) || asset.name.Length > ScreenNameLength)
+            if (asset == null || string.IsNullOrEmpty(asset.name) || asset.name.Length > MaxScreenNameLength)
             {
                 return null;
             }

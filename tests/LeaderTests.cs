@@ -37,11 +37,6 @@ public class LeaderTests
         Engine.Frame();
     }
 
-    private static string Screen(GameObject leader)
-    {
-        return Engine.ScreenText().Substring(Engine.ScreenText().IndexOf(leader.transform.parent.name));
-    }
-
     private static void Near(Vector3 expected, Vector3 actual)
     {
         Assert.True(Vector3.Distance(expected, actual) < 0.001f, expected + " != " + actual);

@@ -115,7 +115,7 @@ public class QuestResultTests
     [InlineData(0, 3, "2 more wins for the win bonus")]
     [InlineData(5, 3, null)]
     [InlineData(2, 0, null)]
-    public void WinBonusShowsTheWinsStillNeededOrItsAchievementOrNothing(int winCount, int winCountNeeded, string shown)
+    public void WinBonusShowsTheWinsStillNeededOrNothing(int winCount, int winCountNeeded, string shown)
     {
         Open(UIManager.ViewScene.QuestResult, winCount: winCount, winCountNeeded: winCountNeeded);
         Assert.Equal(shown, shown == null ? null : Text("WinBonusLabel"));

@@ -1,4 +1,4 @@
-// The game's own namespaces that the first commit names only in `using` lines and that hold no type.
+// The game's own namespaces that its code names only in `using` lines and that hold no type.
 namespace AppliDataList.MasterTable.BattleEffectAppliMaster { }
 namespace BattleTest.BattleSetUtil { }
 namespace LandScape { }
